@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+public class LoadingHandler : MonoBehaviour
+{
+    public Image LoadingLayer;
+    public float alphaDecreaseAmount;
+
+    void Start()
+    {
+        StartCoroutine(LoadIt());
+    }
+
+    IEnumerator LoadIt()
+    {
+        while(LoadingLayer.color.a>0f)
+        {
+            Color temp = LoadingLayer.color;
+            temp.a -= alphaDecreaseAmount;
+            LoadingLayer.color = temp;
+            yield return new WaitForSeconds(0.05f);
+        }
+    }
+}

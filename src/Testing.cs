@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Testing : MonoBehaviour {
+
+	public void ButtonClicked()
+	{
+		SoundManager.instance.PlayButtonClickSound();
+	}
+}
