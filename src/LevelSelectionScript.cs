@@ -66,7 +66,7 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
     {
         SoundManager.instance.PlayButtonClickSound();
         levelNo = value;
-        ConsoliPELDERIXUtills.showRewardedVideo();
+        ConsoliGSSUtills.showRewardedVideo();
     }
 
     public void startWatchVideoLevel()
@@ -82,7 +82,7 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
         SoundManager.instance.PlayButtonClickSound();
         string productID = unlockAllLevels;
         Debug.Log("Going to Purchase " + productID);
-        PELDERIXInAppPurchases.PurchaseItem(productID, this);
+        GSSInAppPurchases.PurchaseItem(productID, this);
     }
 
     public void PurchaseSuccessful(string id)
@@ -93,7 +93,7 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
             unlockAllButton.SetActive(false);
             purchased = true;
             unlockLevels();
-            ConsoliPELDERIXUtills.log(ConsoliAds.Instance.productName + " => Store => Unlock All Levels Purchased");
+            ConsoliGSSUtills.log(ConsoliAds.Instance.productName + " => Store => Unlock All Levels Purchased");
             Debug.Log("Unlock All Levels Purchased");
         }
     }
@@ -110,7 +110,7 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
     public void LevelCardClicked(int levelNumber)
     {
         levelNo = levelNumber;
-        ConsoliPELDERIXUtills.showAd(5);        
+        ConsoliGSSUtills.showAd(5);        
         SoundManager.instance.PlayButtonClickSound();
         if (PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, 0) >= levelNo || levelNumber > GameConstants.TotalLevels)      // all extra levels are open now
         {            
@@ -132,13 +132,13 @@ public class LevelSelectionScript : MonoBehaviour, IGSSInAppPurchases
                 gameObject.SetActive(false);
             }
         }
-        ConsoliPELDERIXUtills.showAd(5);
+        ConsoliGSSUtills.showAd(5);
     }
 
     public void ContractsButtonUp()
     {
         SoundManager.instance.PlayButtonClickSound();
-        ConsoliPELDERIXUtills.log(ConsoliAds.Instance.productName + " => Contracts button pressed.");
+        ConsoliGSSUtills.log(ConsoliAds.Instance.productName + " => Contracts button pressed.");
         simpleLevels.SetActive(false);
     }
 

@@ -11,7 +11,7 @@ public class MainMenuHandler : MonoBehaviour
     {
         ShowRateUsDialogue();
         SoundManager.instance.SetMainMenuMusic(true);
-        ConsoliPELDERIXUtills.showBanner();
+        ConsoliGSSUtills.showBanner();
     }
 
     void Update()
@@ -19,7 +19,7 @@ public class MainMenuHandler : MonoBehaviour
         if (Input.GetKey(KeyCode.Escape) && !once)
         {
             once = true;
-            ConsoliPELDERIXUtills.showExitAd();
+            ConsoliGSSUtills.showExitAd();
             StartCoroutine("EnableExitAd");
         }
     }

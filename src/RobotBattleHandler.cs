@@ -41,14 +41,13 @@ public class RobotBattleHandler : MonoBehaviour
 
     void SelectSpawnPositions()
     {
-        positionMatched = true;
-
         // The int Random.Range excludes the maximum. For example, 2 and 5 give 2, 3 or 4 enemies.
         numberOfEnemiesToSpawn = Random.Range(minimumEnemiesToSpawn, maximumEnemiesToSpawn);
 
         for(int i = 0; i<numberOfEnemiesToSpawn;i++)
         {
             newPositions[i] = Random.Range(0, spawnPositions.Length);
+            positionMatched = true;
             // Rerolls while the draw equals a previous-wave position. spawnPositions needs more
             // points than the last wave used, or this loop cannot exit.
             while (positionMatched)

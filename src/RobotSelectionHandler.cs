@@ -55,7 +55,7 @@ public class RobotSelectionHandler : MonoBehaviour , IGSSInAppPurchases
     void OnEnable()
     {
         // Paired with the removal in OnDisable, so repeated enables do not stack handlers.
-        ConsoliAds.onRewardedVideoAdShownEvent += watchVideoToGetCoins;
+        ConsoliAds.onRewardedVideoAdShownEvent += AddCoinsForWatchVideo;
         currentRobot = 0;
         HideAllRobots();
         SetTotalCoins();
@@ -83,7 +83,7 @@ public class RobotSelectionHandler : MonoBehaviour , IGSSInAppPurchases
 
     void OnDisable()
     {
-        ConsoliAds.onRewardedVideoAdShownEvent -= watchVideoToGetCoins;
+        ConsoliAds.onRewardedVideoAdShownEvent -= AddCoinsForWatchVideo;
     }
 
 	// Use this for initialization

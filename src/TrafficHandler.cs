@@ -9,7 +9,7 @@ public class TrafficHandler : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		
+		StartCoroutine(HandleTrafficCars());
 	}
 	
 	IEnumerator HandleTrafficCars () {

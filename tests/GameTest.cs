@@ -1,0 +1,75 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in's state is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts as a fresh launch of the game: static state cleared, the GamePlay scene loaded
+/// as the host loads it, standard output captured (ads, addresses and logs are written there).
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    protected GameTest()
+    {
+        foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+        {
+            if (type.Namespace != null && type.Namespace.StartsWith("UnityEngine") || type.ContainsGenericParameters) continue;
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.IsLiteral) continue;
+                if (!f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                else if (f.GetValue(null) is IDictionary d) d.Clear();
+            }
+        }
+        Host.Reset();
+        UnityEngine.Random.InitState(7);
+        Console.SetOut(output);
+        Host.Scene(GamePlayScene.Name, GamePlayScene.Build);
+    }
+
+    public void Dispose() => Console.SetOut(console);
+
+    /// <summary>Launches (or reloads) the GamePlay scene, then plays that many seconds.</summary>
+    protected void Load(float seconds = 0f)
+    {
+        Application.LoadLevel(GamePlayScene.Name);
+        Host.Run(seconds);
+    }
+
+    /// <summary>Starts level n as a press of Select in the robot shop does.</summary>
+    protected void Play(int level, float seconds = 0f)
+    {
+        GameConstants.currentLevel = level;
+        GameConstants.PlayLevel = true;
+        Load(seconds);
+    }
+
+    /// <summary>The scene's script of that type, on an active object if one holds it.</summary>
+    protected static T Find<T>() where T : Component
+    {
+        var found = GamePlayScene.Scripts.OfType<T>().Where(c => c).ToList();
+        return found.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? found.First();
+    }
+
+    protected static bool Active(GameObject go) => go.activeInHierarchy;
+
+    protected static GamePlayManager Gp => Find<GamePlayManager>();
+
+    protected static GpUiManager Ui => Find<GpUiManager>();
+
+    /// <summary>Plays the level past its objective dialogue and presses OK.</summary>
+    protected void PastObjective(int level)
+    {
+        Play(level, level == 0 || level == 1 || level == 3 || level == 5 || level == 7 || level == 8 ? 10.1f : 2.1f);
+        Find<ObjectiveDialogueHandler>().OkButtonClicked();
+    }
+}
