@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,6 +18,7 @@ public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
+    static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
 
     protected GameTest()
     {
@@ -26,7 +28,9 @@ public abstract class GameTest : IDisposable
             foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 if (f.IsLiteral) continue;
-                if (!f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                // A fresh launch holds the first values (MyPlayerPrefs' keys are strings set once), no object.
+                if (!f.IsInitOnly && !initial.ContainsKey(f)) initial[f] = f.FieldType.IsValueType || f.FieldType == typeof(string) ? f.GetValue(null) : null;
+                if (!f.IsInitOnly) f.SetValue(null, initial[f]);
                 else if (f.GetValue(null) is IDictionary d) d.Clear();
             }
         }
