@@ -42,6 +42,14 @@ public class GpUiManager : MonoBehaviour
     private bool robotDied;
     #endregion
 
+    /// <summary>Until GamePlayManager shows a set, the controls are those of the level's vehicle: the
+    /// bike on levels 11 to 13 (as GameManager starts them), else the robot.</summary>
+    void Awake()
+    {
+        int level = GameConstants.currentLevel;
+        currentControls = level == 11 || level == 12 || level == 13 ? rccControls : robotControls;
+    }
+
     #region Buttons
     public void FlyClicked() { if (OnFlyPressed != null) OnFlyPressed(); }
     public void FireClicked(bool check) { if (OnFirePressed != null) OnFirePressed(check); }
@@ -76,13 +84,13 @@ public class GpUiManager : MonoBehaviour
 
     void HideControls()
     {
-        (currentControls ?? robotControls).SetActive(false);
+        currentControls.SetActive(false);
     }
 
     public void ShowControls(GameObject dialogueReference)
     {
         dialogueReference.SetActive(false);
-        (currentControls ?? robotControls).SetActive(true);
+        currentControls.SetActive(true);
     }
 
     public void SetFlying(bool isFlying)

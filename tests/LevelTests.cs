@@ -105,6 +105,7 @@ public class LevelTests : GameTest
         Play(11, 2.1f);
         Assert.True(Active(Gp.groundBike) && Active(Gp.bikeCamera) && !Active(Gp.myPlayer));
         Ui.objectiveDialogue.OkButtonClicked();
+        Assert.True(Active(Ui.rccControls) && !Active(Ui.robotControls));
         Host.Run(9.8f);
         Assert.False(Active(Gp.flyingcarActiveButton));
         Host.Run(0.3f);
