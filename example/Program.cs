@@ -26,6 +26,8 @@ static class Program
             try { Carry(words); }
             catch (Exception e) { Console.WriteLine("cannot: " + (e.InnerException ?? e).Message); }
         }
+        // The end of the input is the user closing the game.
+        Host.Quit();
     }
 
     static void Carry(string[] w)
@@ -43,9 +45,17 @@ static class Program
                 Host.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
                 break;
             case "enter":
+            case "stay":
             case "exit":
                 GameObject other = GameObject.FindGameObjectsWithTag(w[2]).FirstOrDefault() ?? throw new Exception("no active object tagged " + w[2]);
-                Script(w[1], true).gameObject.SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", other.GetComponent<Collider>());
+                string message = "OnTrigger" + char.ToUpper(w[0][0]) + w[0].Substring(1);
+                Script(w[1], true).gameObject.SendMessage(message, other.GetComponent<Collider>());
+                Host.Run(Frame);
+                break;
+            case "slide":
+                Component owner = Script(w[1], true);
+                ((Slider)Field(owner, w[2]).GetValue(owner)).value = float.Parse(w[3], CultureInfo.InvariantCulture);
+                owner.GetType().GetMethod(w[4]).Invoke(owner, null);
                 Host.Run(Frame);
                 break;
             case "axis":
@@ -57,31 +67,50 @@ static class Program
                 break;
             case "look":
                 Component script = Script(w[1], false);
-                FieldInfo field = script.GetType().GetField(w[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    ?? throw new Exception(w[1] + " has no field " + w[2]);
-                Console.WriteLine(w[1] + "." + w[2] + " = " + Show(field.GetValue(script)));
+                PropertyInfo property = w.Length == 2 ? null : script.GetType().GetProperty(w[2]);
+                object value = w.Length == 2 ? script.gameObject : property != null ? property.GetValue(script) : Field(script, w[2]).GetValue(script);
+                if (w.Length > 3) value = ((value as Component)?.gameObject ?? (GameObject)value).GetComponent(typeof(GameObject).Assembly.GetTypes().First(t => t.Name == w[3]));
+                Console.WriteLine(string.Join(".", w.Skip(1)) + " = " + Show(value));
                 break;
             default:
                 throw new Exception("unknown command " + w[0]);
         }
     }
 
-    /// <summary>The scene's script of that name, on an active object; a look may fall back to an inactive one.</summary>
+    static FieldInfo Field(Component script, string name) =>
+        script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+        ?? throw new Exception(script.GetType().Name + " has no field " + name);
+
+    /// <summary>The scene's script of that name, on an active object, else one the game made while
+    /// playing; a look may fall back to an inactive one.</summary>
     static Component Script(string name, bool activeOnly)
     {
         var found = GamePlayScene.Scripts.Where(c => c && c.GetType().Name == name).ToList();
-        if (found.Count == 0) throw new Exception("no " + name + " in the scene");
-        return found.FirstOrDefault(c => c.gameObject.activeInHierarchy)
+        Type type = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
+        Component made = type == null ? null : (Component)UnityEngine.Object.FindObjectOfType(type);
+        if (found.Count == 0 && made == null) throw new Exception("no " + name + " in the scene");
+        return found.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? made
             ?? (activeOnly ? throw new Exception("no active object holds " + name) : found[0]);
     }
+
+    static string Number(float value) => value.ToString(CultureInfo.InvariantCulture);
 
     static string Show(object value) => value switch
     {
         GameObject go => go.activeInHierarchy ? "active" : "inactive",
+        Transform t => t.position.ToString(),
         Text text => text.text,
-        Image image => image.fillAmount.ToString(CultureInfo.InvariantCulture),
-        Slider slider => slider.value.ToString(CultureInfo.InvariantCulture),
-        AudioSource source => source.isPlaying ? "playing" : "not playing",
+        Image image => "fill " + Number(image.fillAmount) + ", alpha " + Number(image.color.a),
+        Slider slider => Number(slider.value),
+        Button button => button.interactable ? "interactable" : "not interactable",
+        AudioSource source => (source.isPlaying ? "playing" : "not playing") + ", volume " + Number(source.volume),
+        Animation animation => animation.isPlaying ? "playing" : "stopped",
+        SWS.splineMove mover => mover.isMoving ? "moving" : "stopped",
+        Behaviour behaviour when !(behaviour is MonoBehaviour) => behaviour.enabled ? "enabled" : "disabled",
+        Renderer renderer => renderer.enabled ? "enabled" : "disabled",
+        Rigidbody body => body.isKinematic ? "kinematic" : "not kinematic",
+        Material material => material.mainTexture ? material.mainTexture.name : "none",
+        Array array => "[" + string.Join(", ", array.Cast<object>().Select(Show)) + "]",
         null => "none",
         _ => Convert.ToString(value, CultureInfo.InvariantCulture),
     };

@@ -21,16 +21,16 @@ public class DailyRewardManager : MonoBehaviour
             // adjustTimer is static, so the session start time is taken only once per run, not
             // again when the scene reloads.
             GameConstants.gameStartTime = Convert.ToInt64(DateTime.Now.ToBinary().ToString());
+            currentDate = DateTime.Now;
+            // With no saved quit time the default is now, so on first launch the gap is about zero.
+            long dateTimeValue = Convert.ToInt64(PlayerPrefs.GetString("sysString", DateTime.Now.ToBinary().ToString()));
+            oldDate = DateTime.FromBinary(dateTimeValue);
+            TimeSpan difference = currentDate.Subtract(oldDate);
+            // The running total saved at the last quit, and the time away is added once per start.
+            TimeSpan value = TimeSpan.Parse(PlayerPrefs.GetString("differnce", difference.ToString()));
+            GameConstants.difference = value;
+            GameConstants.difference += difference;
         }
-        currentDate = DateTime.Now;
-        // With no saved quit time the default is now, so on first launch the gap is about zero.
-        long dateTimeValue = Convert.ToInt64(PlayerPrefs.GetString("sysString", DateTime.Now.ToBinary().ToString()));
-        oldDate = DateTime.FromBinary(dateTimeValue);
-        TimeSpan difference = currentDate.Subtract(oldDate);
-        // The running total saved at the last quit.
-        TimeSpan value = TimeSpan.Parse(PlayerPrefs.GetString("differnce", difference.ToString()));
-        GameConstants.difference = value;
-        GameConstants.difference += difference;
         Debug.Log(GameConstants.difference.Hours);
         // TotalHours is used because Hours wraps at 24; a total of 25 hours gives Hours 1 but
         // TotalHours 25.

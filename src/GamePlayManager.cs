@@ -504,6 +504,7 @@ public class GamePlayManager : MonoBehaviour
     void OnPickUpPressed()
     {
         playerController.PickUpPerson();
+        playerControllerExtension.PersonPickedUp();
     }
 
     /// <summary>
@@ -604,6 +605,7 @@ public class GamePlayManager : MonoBehaviour
     }
     void OnDropingPosition()
     {
+        playerControllerExtension.personSwitchingHandler.HidePersonInHand();
     }
     void HasPickedUpPerson()
     {
@@ -630,6 +632,7 @@ public class GamePlayManager : MonoBehaviour
 
     void TutuorialEnd()
     {
+        PlayerPrefs.SetInt("Tutorial_Done", 1);
     }
     /// <summary>
     /// The counter refreshes on the next frame after a new target count arrives.
@@ -673,9 +676,11 @@ public class GamePlayManager : MonoBehaviour
             // Past the last numbered level, reaching the target resets the counter and restores
             // health. Level 17 gets 10 health and every other level gets 20, so the next wave
             // counts again from 0.
+            StartCoroutine(UpdateEnemyBar(0f));
             if (enemiesKilledSoFar == totalEnemiesToKill)
             {
                 enemiesKilledSoFar = 0;
+                levelHandler.levelModel.GetComponent<RobotBattleHandler>().ManageEnemies();
                 playerControllerExtension.AddHealth(10);
                 if(GameConstants.currentLevel==17)
                 {

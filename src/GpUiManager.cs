@@ -51,17 +51,60 @@ public class GpUiManager : MonoBehaviour
     }
 
     #region Buttons
-    public void FlyClicked() { if (OnFlyPressed != null) OnFlyPressed(); }
-    public void FireClicked(bool check) { if (OnFirePressed != null) OnFirePressed(check); }
-    public void EquipWeaponClicked() { if (OnEquipWeaponPressed != null) OnEquipWeaponPressed(); }
-    public void RocketClicked() { if (OnRocketFirePressed != null) OnRocketFirePressed(); }
-    public void PickUpClicked() { if (OnPickUpPressed != null) OnPickUpPressed(); }
-    public void RobotModeClicked() { if (OnSwitchToRobotMode != null) OnSwitchToRobotMode(); }
-    public void BikeModeClicked() { if (OnSwitchTojetMode != null) OnSwitchTojetMode(); }
-    public void FlyingModeClicked() { if (OnFlyingCarMode != null) OnFlyingCarMode(); }
-    public void GroundModeClicked() { if (OnGroundCarMode != null) OnGroundCarMode(); }
-    public void BoostDown() { if (OnBoost != null) OnBoost(); }
-    public void BoostUp() { if (OnBoostDeactive != null) OnBoostDeactive(); }
+    public void FlyClicked()
+    {
+        if (OnFlyPressed != null) OnFlyPressed();
+    }
+
+    public void FireClicked(bool check)
+    {
+        if (OnFirePressed != null) OnFirePressed(check);
+    }
+
+    public void EquipWeaponClicked()
+    {
+        if (OnEquipWeaponPressed != null) OnEquipWeaponPressed();
+    }
+
+    public void RocketClicked()
+    {
+        if (OnRocketFirePressed != null) OnRocketFirePressed();
+    }
+
+    public void PickUpClicked()
+    {
+        if (OnPickUpPressed != null) OnPickUpPressed();
+    }
+
+    public void RobotModeClicked()
+    {
+        if (OnSwitchToRobotMode != null) OnSwitchToRobotMode();
+    }
+
+    public void BikeModeClicked()
+    {
+        if (OnSwitchTojetMode != null) OnSwitchTojetMode();
+    }
+
+    public void FlyingModeClicked()
+    {
+        if (OnFlyingCarMode != null) OnFlyingCarMode();
+    }
+
+    public void GroundModeClicked()
+    {
+        if (OnGroundCarMode != null) OnGroundCarMode();
+    }
+
+    public void BoostDown()
+    {
+        if (OnBoost != null) OnBoost();
+    }
+
+    public void BoostUp()
+    {
+        if (OnBoostDeactive != null) OnBoostDeactive();
+    }
     #endregion
 
     #region Controls
@@ -75,12 +118,35 @@ public class GpUiManager : MonoBehaviour
         controls.SetActive(show);
     }
 
-    public void RobotControlsActive() { SetControls(robotControls, true); }
-    public void RobotControlsHide() { SetControls(robotControls, false); }
-    public void JetControlsActive() { SetControls(jetControls, true); }
-    public void JetControlsHide() { SetControls(jetControls, false); }
-    public void RccControlsActive() { SetControls(rccControls, true); }
-    public void RccControlsHide() { SetControls(rccControls, false); }
+    public void RobotControlsActive()
+    {
+        SetControls(robotControls, true);
+    }
+
+    public void RobotControlsHide()
+    {
+        SetControls(robotControls, false);
+    }
+
+    public void JetControlsActive()
+    {
+        SetControls(jetControls, true);
+    }
+
+    public void JetControlsHide()
+    {
+        SetControls(jetControls, false);
+    }
+
+    public void RccControlsActive()
+    {
+        SetControls(rccControls, true);
+    }
+
+    public void RccControlsHide()
+    {
+        SetControls(rccControls, false);
+    }
 
     void HideControls()
     {

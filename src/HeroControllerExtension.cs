@@ -38,8 +38,13 @@ public class HeroControllerExtension : MonoBehaviour
             OnLandingEffect();
         }
         wasFlying = isFlying;
+    }
 
-        if (heroCtrl.holdingPerson && !hasPerson)
+    /// <summary>Called on the pick-up press, also while the robot is not active (on the jet and
+    /// bike levels): once HeroCtrl holds the person, the lying person gives way to the carried one.</summary>
+    public void PersonPickedUp()
+    {
+        if (GetComponent<HeroCtrl>().holdingPerson && !hasPerson)
         {
             hasPerson = true;
             personSwitchingHandler.SwitchPersons();

@@ -99,15 +99,13 @@ public class SoundManager : MonoBehaviour {
 	}
 	public void SetMiniGunFiredSound(bool check)
 	{
-		if(!levelCompleted){
-			if (check) {
-				if (!miniGunFireSound.isPlaying) {
-					miniGunFireSound.volume = soundValue;
-					miniGunFireSound.Play ();
-				}
-			} else {
-				miniGunFireSound.Stop ();
+		if (check && !levelCompleted) {
+			if (!miniGunFireSound.isPlaying) {
+				miniGunFireSound.volume = soundValue;
+				miniGunFireSound.Play ();
 			}
+		} else {
+			miniGunFireSound.Stop ();
 		}
 	}
 	public void SetRocketFiredSound(bool check)

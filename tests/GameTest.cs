@@ -49,12 +49,15 @@ public abstract class GameTest : IDisposable
         Host.Run(seconds);
     }
 
-    /// <summary>Starts level n as a press of Select in the robot shop does.</summary>
+    /// <summary>Starts level n as a user does: Play in the main menu, the level's watch-video route in
+    /// level selection (open for every level), then Select in the robot shop.</summary>
     protected void Play(int level, float seconds = 0f)
     {
-        GameConstants.currentLevel = level;
-        GameConstants.PlayLevel = true;
-        Load(seconds);
+        Load();
+        Find<MainMenuHandler>().PlayButtonClicked();
+        Find<LevelSelectionScript>().watchVideoToPlay(level);
+        Find<RobotSelectionHandler>().SelectClicked();
+        Host.Run(seconds);
     }
 
     /// <summary>The scene's script of that type, on an active object if one holds it.</summary>
@@ -70,10 +73,22 @@ public abstract class GameTest : IDisposable
 
     protected static GpUiManager Ui => Find<GpUiManager>();
 
-    /// <summary>Plays the level past its objective dialogue and presses OK.</summary>
+    /// <summary>The levels whose opening shows the objective again at its end.</summary>
+    static readonly int[] Openings = { 1, 2, 3, 4, 7, 9, 16, 17, 18 };
+
+    /// <summary>Plays until the objective dialogue opens (at most 20 s), then presses OK.</summary>
+    protected static void Ok()
+    {
+        for (int i = 0; i < 1200 && !Active(Ui.objectiveDialogue.gameObject); i++) Host.Run(1 / 60f);
+        Assert.True(Active(Ui.objectiveDialogue.gameObject));
+        Ui.objectiveDialogue.OkButtonClicked();
+    }
+
+    /// <summary>Plays the level past its objective dialogue, and past its opening's, pressing OK.</summary>
     protected void PastObjective(int level)
     {
-        Play(level, level == 0 || level == 1 || level == 3 || level == 5 || level == 7 || level == 8 ? 10.1f : 2.1f);
-        Find<ObjectiveDialogueHandler>().OkButtonClicked();
+        Play(level);
+        Ok();
+        if (Openings.Contains(level)) Ok();
     }
 }

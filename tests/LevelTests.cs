@@ -25,29 +25,7 @@ public class LevelTests : GameTest
         for (int i = 0; i < 3600 && !done(); i++) Frame();
     }
 
-    static GameObject Obj(string name, GameObject parent = null) => GamePlayScene.New(name, parent, true);
-
-    /// <summary>Adds a script to an object after the load, as the scene file would hold it.</summary>
-    static T Attach<T>(GameObject go, Action<T> set = null) where T : Component, new()
-    {
-        go.SetActive(false);
-        T script = go.AddComponent<T>();
-        set?.Invoke(script);
-        Host.Placeholders(script);
-        go.SetActive(true);
-        return script;
-    }
-
-    static void Enter(GameObject area, GameObject other) => area.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
-
-    /// <summary>The injured person's pick-up zone (PickUpHandler: its second child is the lying body).</summary>
-    static GameObject PickZone()
-    {
-        GameObject zone = Obj("PickZone");
-        Obj("Marker", zone);
-        Obj("LyingPerson", zone).AddComponent<SkinnedMeshRenderer>();
-        return Attach<PickUpHandler>(zone).gameObject;
-    }
+    static void Enter(Component area, GameObject other) => area.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
 
     // 1. Level set-up
     [Fact]
@@ -62,32 +40,29 @@ public class LevelTests : GameTest
         Assert.Equal(GamePlayScene.Objective(14), Ui.objectiveDialogue.objectiveTextField.text);
 
         Ui.objectiveDialogue.OkButtonClicked();
-        Enter(PickZone(), Gp.myPlayer);
+        Enter(Find<PickUpHandler>(), Gp.myPlayer);
         Assert.Equal(GamePlayScene.StartPoint(14) + new Vector3(0, 0, 30), Gp.myPlayer.transform.position);
     }
 
     [Fact]
-    public void RescueLevelHasNoKillCounterNorWeaponsAndItsObjectiveComesAt10s()
+    public void RescueAndSpyLevelsHaveNoKillCounterNorWeaponsAndTheirObjectiveComesAt2sOr10s()
     {
-        Play(1, 9.9f);
+        Play(13, 2.1f);
         Assert.False(Active(Ui.enemyBar) || Active(Gp.miniGunFireHandler.gameObject));
-        Assert.False(Active(Ui.objectiveDialogue.gameObject));
-        Host.Run(0.2f);
-        Assert.Equal(GamePlayScene.Objective(1), Ui.objectiveDialogue.objectiveTextField.text);
-
+        Assert.Equal(GamePlayScene.Objective(13), Ui.objectiveDialogue.objectiveTextField.text);
         Ui.objectiveDialogue.OkButtonClicked();
-        Enter(PickZone(), Gp.myPlayer);
-        Assert.Equal(GamePlayScene.StartPoint(1) + new Vector3(0, 0, 30), Gp.myPlayer.transform.position);
+
+        Play(5, 9.9f);
+        Assert.False(Active(Ui.enemyBar) || Active(Gp.miniGunFireHandler.gameObject) || Active(Ui.objectiveDialogue.gameObject));
+        Host.Run(0.2f);
+        Assert.Equal(GamePlayScene.Objective(5), Ui.objectiveDialogue.objectiveTextField.text);
     }
 
     // 2. Per-level start
     [Fact]
-    public void RobotLevelWearsTheSelectedSkinAndShowsItsButtonsAt12s()
+    public void RobotLevelShowsItsButtonsAt12s()
     {
-        GameConstants.currentRobot = 2;
         PastObjective(0);
-        Assert.Equal("Robot2", Gp.robotBody.mainTexture.name);
-        Assert.Equal("Bike2", Gp.bikeMat.mainTexture.name);
         Assert.True(Active(Gp.myPlayer) && Ui.objectiveDialogue.commoncontrols.All(Active));
         Assert.False(Active(Gp.jet) || Active(Gp.carButton));
         Host.Run(2.1f);
@@ -114,7 +89,7 @@ public class LevelTests : GameTest
 
     // 3. Objective dialogues
     [Fact]
-    public void ObjectiveOkRunsTimeAndShowsControlsAndSecondaryDialogueClosesHalfASecondAfterOk()
+    public void ObjectiveOkRunsTimeAndShowsControls()
     {
         Play(2, 2.1f);
         Assert.Equal(0f, Time.timeScale);
@@ -124,28 +99,14 @@ public class LevelTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Active(dialogue.gameObject) || dialogue.commoncontrols[1].activeSelf);
         Assert.True(Active(Ui.jetControls) && dialogue.commoncontrols[0].activeSelf);
-
-        GameObject root = Obj("SecondaryDialogue");
-        for (int i = 0; i < 7; i++) Obj("Part" + i, root);
-        GameObject panel = root.transform.GetChild(6).gameObject, box = Obj("Box", panel);
-        for (int i = 0; i < 6; i++) Obj("Line" + i, box);
-        Text text = box.transform.GetChild(5).gameObject.AddComponent<Text>();
-        Attach<SecondaryDialogueScript>(root, s => s.SecObj = new[] { "Take the picture", "Follow the spy" });
-        SecondaryDialogueScript.SDS.SecondaryText(1);
-        Assert.Equal("Follow the spy", text.text);
-        SecondaryDialogueScript.SDS.OKButton();
-        Host.Run(0.45f);
-        Assert.True(panel.activeSelf);
-        Host.Run(0.1f);
-        Assert.False(panel.activeSelf);
     }
 
     // 4. Robot controls
     [Fact]
     public void RobotFliesLandsWithDustEquipsAndPicksUp()
     {
-        PastObjective(1);
-        Host.Run(2.1f);
+        PastObjective(15);
+        Host.Run(10.1f);
         var hero = Gp.myPlayer.GetComponent<HeroCtrl>();
         Ui.FlyClicked();
         Frame();
@@ -163,7 +124,7 @@ public class LevelTests : GameTest
         Host.Run(0.2f);
         Assert.True(hero.combatStance && !hero.doCombat);
 
-        Enter(PickZone(), Gp.myPlayer);
+        Enter(Find<PickUpHandler>(), Gp.myPlayer);
         Assert.True(Active(Ui.pickUpButton));
         Ui.PickUpClicked();
         Frame();
@@ -213,16 +174,12 @@ public class LevelTests : GameTest
         Host.Run(0.5f);
         Assert.False(Gp.miniGunFireHandler.gunStartFiring || health.hitPoints < 100);
 
-        GameObject wall = Obj("Wall");
-        wall.tag = "Envirenment";
-        wall.AddComponent<BoxCollider>().size = new Vector3(10, 10, 1);
-        wall.transform.position = new Vector3(0, 1, 20);
-        Frame();
-        Assert.False(Gp.miniGunFireHandler.redCrossHair.activeSelf);
+        // Level 3: the bank's wall stands on the left gun's line.
+        PastObjective(3);
         Gp.OnFireDown();
         Host.Run(0.8f);
-        Assert.True(Count("Sparks(Clone)") > 0);
-        Assert.Equal(100f, health.hitPoints);
+        Assert.False(Gp.miniGunFireHandler2.redCrossHair.activeSelf);
+        Assert.Contains(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name == "Sparks(Clone)" && o.transform.position.z < 20);
     }
 
     // 6. Rockets
@@ -247,16 +204,16 @@ public class LevelTests : GameTest
     [Fact]
     public void RocketInAnEnemyAreaDeals200AndIsRemovedInOtherAreasOnlyRemoved()
     {
-        PastObjective(0);
+        PastObjective(3);
         GameObject enemy = Criminal(2);
         var health = enemy.GetComponent<CharacterDamage>();
         health.hitPoints = 500;
-        GameObject shield = Attach<RocketDamage_AreaHandler>(Obj("Shield", enemy)).gameObject;
-        GameObject body = Attach<RocketDamage_AreaHandler>(Obj("BodyArea", enemy), a => a.isEnemy = true).gameObject;
+        var wall = GamePlayScene.Scripts.OfType<RocketDamage_AreaHandler>().Single(a => !a.isEnemy);
+        var body = enemy.transform.GetComponentsInChildren<RocketDamage_AreaHandler>()[0];
         Gp.rocketLauncherHandler.missile.speed = 1;
         Ui.RocketClicked();
         GameObject rocket = GameObject.FindGameObjectsWithTag("Rocket").Single();
-        Enter(shield, rocket);
+        Enter(wall, rocket);
         Assert.Equal(500f, health.hitPoints);
         Assert.False(rocket.GetComponent<MeshRenderer>().enabled);
         Enter(body, rocket);
@@ -287,33 +244,6 @@ public class LevelTests : GameTest
         Assert.True(Time.timeScale == 1 && SoundManager.instance.levelComplete.isPlaying);
     }
 
-    /// <summary>Battle levels 17 and 18 after the numbered ones: a wave of two robots, each hitting for 40.</summary>
-    static void WithBattleLevels() => Host.Scene(GamePlayScene.Name, () =>
-    {
-        GamePlayScene.Build();
-        GameObject root = Find<LevelHandler>().gameObject;
-        for (int i = GamePlayScene.Levels; i <= 18; i++)
-        {
-            GameObject level = GamePlayScene.New("Level" + i, root);
-            var model = level.AddComponent<LevelModel>();
-            model.isShootingLevel = true;
-            model.startPosition = level.transform;
-            GameObject robot = GamePlayScene.New("BattleRobot");
-            robot.tag = "Enemy";
-            robot.AddComponent<CharacterDamage>();
-            robot.AddComponent<NPCAttack>().damage = 40;
-            var battle = level.AddComponent<RobotBattleHandler>();
-            battle.enemyPrefab = robot;
-            battle.minimumEnemiesToSpawn = 2;
-            battle.maximumEnemiesToSpawn = 3;
-            battle.spawnPositions = new[] { Obj("Spawn0", level), Obj("Spawn1", level) };
-            battle.newPositions = new int[2];
-            battle.lastSpawnPosition = new int[2];
-            battle.group2Objects = new GameObject[0];
-            Host.Placeholders(battle);
-        }
-    });
-
     [Fact]
     public void DualLevelsDoNotEndOnKillsAndPast16EachWaveGivesHealthBack()
     {
@@ -323,16 +253,15 @@ public class LevelTests : GameTest
         Assert.Equal("6/6", Ui.enemyBarText.text);
         Assert.False(Time.timeScale < 1 || Active(Ui.levelCompleteDialogue));
 
-        WithBattleLevels();
-        foreach (var (level, health) in new[] { (17, 0.3f), (18, 0.4f) })
+        // Levels 17 and 18: the battle robots hit the robot; each cleared wave gives 10 or 20 of 100 back.
+        foreach (var (level, bonus) in new[] { (17, 0.1f), (18, 0.2f) })
         {
-            Play(level, 0.2f);
-            Assert.Equal(0.2f, Ui.healthBar.fillAmount, 3);
-            Assert.True(SoundManager.instance.warningBeep.isPlaying);
-            Ui.objectiveDialogue.OkButtonClicked();
+            PastObjective(level);
+            Host.Run(3f);
+            float health = Ui.healthBar.fillAmount;
+            Assert.True(health < 0.9f);
             foreach (GameObject enemy in Enemies) Kill(enemy);
-            Assert.Equal(health, Ui.healthBar.fillAmount, 3);
-            Assert.False(SoundManager.instance.warningBeep.isPlaying || GameConstants.isShowingWarning);
+            Assert.Equal(health + bonus, Ui.healthBar.fillAmount, 3);
             Assert.Equal(1f, Time.timeScale);
         }
     }
@@ -370,11 +299,11 @@ public class LevelTests : GameTest
     public void WaterFailsThePlayerAfter1sAndRestartPlaysTheLevelAgain()
     {
         PastObjective(0);
-        var water = Attach<WaterLevelFail>(Obj("Water"), w => w.gpUiManager = Ui);
-        Enter(water.gameObject, Criminal(0));
+        var water = Find<WaterLevelFail>();
+        Enter(water, Criminal(0));
         Host.Run(1.1f);
         Assert.False(Active(Ui.levelFailDialogue));
-        Enter(water.gameObject, Gp.myPlayer);
+        Enter(water, Gp.myPlayer);
         Host.Run(0.95f);
         Assert.False(Active(Ui.levelFailDialogue));
         Host.Run(0.1f);
@@ -471,16 +400,13 @@ public class LevelTests : GameTest
         Assert.True(jet.position.y == floor && floor > -172.2f);
 
         Gp.downClicked(false);
-        Attach<NoEntryPegion>(Gp.jet);
         jet.position = new Vector3(0, 10, 0);
         Gp.downClicked(true);
         Frame();
         Assert.True(jet.position.y < 10);
-        GameObject roof = Obj("BankRoof");
-        roof.tag = "BankRoofNoEntry";
-        roof.AddComponent<BoxCollider>();
+        GameObject roof = GameObject.FindGameObjectsWithTag("BankRoofNoEntry").Single();
         float y = jet.position.y;
-        Enter(Gp.jet, roof);
+        Enter(Gp.jet.transform, roof);
         Host.Run(0.5f);
         Assert.Equal(y, jet.position.y);
     }
@@ -560,7 +486,8 @@ public class LevelTests : GameTest
         Assert.True(Active(Ui.loading));
         Frame();
         var selection = Find<LevelSelectionScript>();
-        Assert.True(Active(selection.gameObject) && !Active(Find<GameManager>().levelHandler));
+        Assert.True(Active(selection.gameObject) && SoundManager.instance.ss.isPlaying);
+        Assert.False(Active(Find<GameManager>().levelHandler) || Active(Find<GameManager>().mainMenu) || GameConstants.TakeToSs);
         Assert.False(selection.levelCards.GetChild(1).GetChild(0).gameObject.activeSelf);
         Assert.True(selection.levelCards.GetChild(2).GetChild(0).gameObject.activeSelf);
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,20 +34,12 @@ public class MenuTests : GameTest
     static bool Locked(LevelSelectionScript s, int card) => s.levelCards.GetChild(card).GetChild(0).gameObject.activeSelf;
 
     [Fact]
-    public void OpeningScreenShowsAdOnlyOnReturnAndTakeToSsOpensLevelSelection()
+    public void OpeningScreenShowsAdOnlyOnReturn()
     {
         Load(0.1f);
         Assert.Equal(0, Count("Ad shown: Inter"));
         Load(0.1f);
         Assert.Equal(1, Count("Ad shown: Inter"));
-
-        GameConstants.TakeToSs = GameConstants.PlayLevel = GameConstants.takeToMm = true;
-        Load(0.1f);
-        var game = Find<GameManager>();
-        Assert.True(Active(game.ssDetails[0]));
-        Assert.False(Active(game.mainMenu) || Active(game.gpManager));
-        Assert.True(Sound.ss.isPlaying);
-        Assert.False(GameConstants.TakeToSs || GameConstants.PlayLevel || GameConstants.takeToMm);
     }
 
     [Fact]
@@ -114,7 +107,7 @@ public class MenuTests : GameTest
 
         Load();
         var live = Find<MainMenuLive>();
-        live.fadein.SetActive(true);
+        Assert.True(Active(live.fadein));
         Host.Run(0.2f);
         Assert.True(Active(live.flyingcar));
         Assert.False(Active(live.flyingcarcam));
@@ -227,9 +220,7 @@ public class MenuTests : GameTest
         Assert.True(Active(Gp.gameObject));
         Assert.Equal(2, GameConstants.currentLevel);
 
-        GameConstants.TakeToSs = true;
-        Load(0.1f);
-        Find<LevelSelectionScript>().backButtonPressed();
+        Levels().backButtonPressed();
         Host.Run(0.1f);
         Assert.True(Active(Find<MainMenuHandler>().gameObject));
     }
@@ -345,7 +336,7 @@ public class MenuTests : GameTest
 
         shop.PurchaseCoinsDialogue();
         var buttons = new[] { store.coins500Button, store.coins1000Button, store.coins2000Button };
-        foreach (var b in buttons) b.SetActive(true);
+        Assert.True(buttons.All(Active));
         for (int i = 0; i < 3; i++)
         {
             store.InAppClicked(packs[i]);
@@ -359,22 +350,42 @@ public class MenuTests : GameTest
         Assert.Equal("3600", shop.totalCoinsText.text);
     }
 
-    [Fact]
-    public void DailyRewardAddsTimeAwayAndPlayTimeAndClaimsAt24Hours()
+    static void Saved(string key, TimeSpan ago) => PlayerPrefs.SetString(key, DateTime.Now.Subtract(ago).ToBinary().ToString());
+
+    /// <summary>Settings' Back reloads the scene.</summary>
+    void Reload()
     {
+        Find<MainMenuHandler>().SettingsClicked();
+        Find<settings>().BackButtonClicked();
+        Host.Run(0.1f);
+    }
+
+    [Fact]
+    public void DailyRewardAddsTimeAwayOncePerStartAndPlayTimeAtQuit()
+    {
+        // 5 h saved, a start 2 h after the last quit: 7 h.
         PlayerPrefs.SetString("differnce", TimeSpan.FromHours(5).ToString());
-        PlayerPrefs.SetString("sysString", DateTime.Now.AddHours(-3).ToBinary().ToString());
-        GameConstants.adjustTimer = true;
-        GameConstants.gameStartTime = DateTime.Now.AddHours(-1).ToBinary();
+        Saved("sysString", TimeSpan.FromHours(2));
         Load(0.1f);
-        Assert.Equal(8, Math.Round(GameConstants.difference.TotalHours, 2));
-        Host.Quit();
-        Assert.Equal(9, Math.Round(TimeSpan.Parse(PlayerPrefs.GetString("differnce")).TotalHours, 2));
-        Assert.True((DateTime.Now - DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("sysString")))).TotalSeconds < 5);
+        Assert.Equal(7, Math.Round(GameConstants.difference.TotalHours, 2));
         Assert.Equal(0, Count("Analytics"));
 
-        PlayerPrefs.SetString("sysString", DateTime.Now.AddHours(-15).ToBinary().ToString());
+        // An hour on (start and last quit an hour further back), a reload, then quitting saves 8 h and the time.
+        GameConstants.gameStartTime = DateTime.Now.AddHours(-1).ToBinary();
+        Saved("sysString", TimeSpan.FromHours(3));
+        Reload();
+        Host.Quit();
+        Assert.Equal(8, Math.Round(TimeSpan.Parse(PlayerPrefs.GetString("differnce")).TotalHours, 2));
+        Assert.True((DateTime.Now - DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("sysString")))).TotalSeconds < 5);
+    }
+
+    [Fact]
+    public void DailyRewardIsClaimedAt24HoursOncePerStart()
+    {
+        PlayerPrefs.SetString("differnce", TimeSpan.FromHours(5).ToString());
+        Saved("sysString", TimeSpan.FromHours(20));
         Load(0.1f);
+        Reload();
         Assert.Equal(1, Count("Analytics: GameDailyRewardClaimed"));
         Assert.True(GameConstants.difference.TotalSeconds < 5);
     }
@@ -405,8 +416,10 @@ public class MenuTests : GameTest
         Ui.RocketClicked();
         Assert.False(Sound.rocketFireSound.isPlaying);
 
-        Ui.ShowLevelCompleteDialogue();
+        // Fire held as the level completes: the gun's sound stops.
         Ui.FireClicked(true);
+        Host.Run(0.1f);
+        Ui.ShowLevelCompleteDialogue();
         Host.Run(0.1f);
         Assert.False(Sound.miniGunFireSound.isPlaying);
     }
@@ -420,10 +433,8 @@ public class MenuTests : GameTest
         Host.Run(0.6f);
         Assert.True(layer.color.a <= 0f);
 
-        var go = GamePlayScene.New("Button");
-        var button = go.AddComponent<Testing>();
-        go.SetActive(true);
-        button.ButtonClicked();
+        Sound.buttonClickSound.Stop();
+        Find<Testing>().ButtonClicked();
         Assert.True(Sound.buttonClickSound.isPlaying);
     }
 }

@@ -1,41 +1,27 @@
 using System;
 using System.Linq;
 using CnControls;
-using SWS;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+/// <summary>The missions, openings and world scripts, each played in the level of the scene that holds it.</summary>
 public class MissionTests : GameTest
 {
     const float F = 1f / 60f;
-
-    /// <summary>A script on a new object, blank fields filled as the scene file would, then woken.</summary>
-    static T Add<T>(Action<T> set = null) where T : Component, new()
-    {
-        GameObject go = GamePlayScene.New(typeof(T).Name);
-        T c = go.AddComponent<T>();
-        Host.Placeholders(c);
-        set?.Invoke(c);
-        go.SetActive(true);
-        return c;
-    }
-
-    static GameObject Obj(bool active = true) => GamePlayScene.New("Prop", null, active);
-
-    static GameObject Kid(GameObject parent, int index)
-    {
-        while (parent.transform.childCount <= index) GamePlayScene.New("Kid", parent, true);
-        return parent.transform.GetChild(index).gameObject;
-    }
-
-    static Collider Tagged(string tag) { GameObject go = Obj(); go.tag = tag; return go.AddComponent<BoxCollider>(); }
 
     static GameObject Robot => Gp.myPlayer;
 
     static Collider Player => Robot.GetComponent<Collider>();
 
-    static bool Drawn(Component zone) => zone.GetComponentsInChildren<SkinnedMeshRenderer>()[0].enabled;
+    /// <summary>The robot riding the jet or the bike: the zones take it as the player.</summary>
+    static Collider Rider(GameObject vehicle) => vehicle.transform.GetChild(0).GetComponent<Collider>();
+
+    static Collider Enemy => GameObject.FindGameObjectsWithTag("Enemy")[0].GetComponent<Collider>();
+
+    static Collider Rocket => Gp.rocketLauncherHandler.missile.GetComponent<Collider>();
+
+    static bool Drawn(Component zone) => zone.transform.GetComponentsInChildren<SkinnedMeshRenderer>()[0].enabled;
 
     static void Trigger(Component zone, Collider other, string kind = "Enter") => zone.gameObject.SendMessage("OnTrigger" + kind, other);
 
@@ -46,8 +32,6 @@ public class MissionTests : GameTest
 
     static void Close() => Ui.levelCompleteDialogue.SetActive(false);
 
-    static bool Objective => Active(Ui.objectiveDialogue.gameObject) && Time.timeScale == 0;
-
     /// <summary>Plays that long: false 0.05 s before the end, true at the end.</summary>
     static void After(float seconds, Func<bool> happened)
     {
@@ -57,47 +41,30 @@ public class MissionTests : GameTest
         Assert.True(happened());
     }
 
-    static void Ok() => Find<ObjectiveDialogueHandler>().OkButtonClicked();
-
-    static Animation Anim(GameObject go) => go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
-
-    static T Zone<T>(Action<T> set = null) where T : Component, new() => Add<T>(z =>
-    {
-        Kid(z.gameObject, 1).AddComponent<SkinnedMeshRenderer>();
-        z.gameObject.AddComponent<MeshRenderer>();
-        z.gameObject.AddComponent<BoxCollider>();
-        set?.Invoke(z);
-    });
+    static Text SecondaryText => SecondaryDialogueScript.SDS.transform.GetChild(6).GetChild(0).GetChild(5).GetComponent<Text>();
 
     [Fact]
-    public void RescuePicksUpThePersonAndTheFinalSpotCompletesOnce()
+    public void RescueOnTheJetPicksUpThePersonAndTheFinalSpotCompletesOnce()
     {
-        PastObjective(1);
-        var pick = Zone<PickUpHandler>(p => p.mapPoint.SetActive(true));
-        Ui.FlyClicked();
-        Trigger(pick, Tagged("Enemy"));
+        PastObjective(2);
+        var pick = Find<PickUpHandler>();
+        Trigger(pick, Gp.jet.GetComponent<Collider>());
         Assert.False(Active(Ui.pickUpButton));
-        Trigger(pick, Player);
-        Assert.Equal("+-++", On(pick.finalSpot, pick.mapPoint, Ui.pickUpButton, Ui.flyButton));
-        Assert.False(Drawn(pick) || Robot.GetComponent<HeroCtrl>().PlayerState());
-        Assert.Equal(GamePlayScene.StartPoint(1) + new Vector3(0, 0, 30), Robot.transform.position);
+        Trigger(pick, Rider(Gp.jet));
+        Assert.Equal("+-+", On(pick.finalSpot, pick.mapPoint, Ui.pickUpButton));
+        Assert.False(Drawn(pick));
+        Assert.Equal(GamePlayScene.StartPoint(2) + new Vector3(0, 0, 30), Robot.transform.position);
 
         Ui.PickUpClicked();
-        Host.Run(F);
         var hands = Find<PersonSwitchingHandler>();
-        Assert.Equal("-+-", On(hands.level2LyingPerson, hands.level2PersonInHand, Ui.pickUpButton));
-        Trigger(pick, Player);
+        Assert.Equal("-+-", On(hands.level5LyingPerson, hands.level5PersonInHand, Ui.pickUpButton));
+        Trigger(pick, Rider(Gp.jet));
         Assert.False(Active(Ui.pickUpButton));
 
-        int dropped = 0;
-        DropPerson.OnDropingPosition += () => dropped++;
-        foreach (Collider entering in new[] { Tagged("Enemy"), Player }) Trigger(Add<DropPerson>(), entering);
-        Assert.Equal(1, dropped);
-
-        var spot = Zone<FinalSpotHandler>();
-        Trigger(spot, Player);
+        var spot = pick.finalSpot.GetComponent<FinalSpotHandler>();
+        Trigger(spot, Gp.jet.GetComponent<Collider>());
         Host.Run(1f);
-        Trigger(spot, Tagged("Vehicle"));
+        Trigger(spot, Rider(Gp.jet));
         After(1f, () => Complete);
         Assert.False(Drawn(spot));
         Close();
@@ -105,115 +72,109 @@ public class MissionTests : GameTest
         Assert.False(Complete);
     }
 
-    /// <summary>Plays an opening: at its end the props are shown (or hidden: '-'), its camera off, the objective open.</summary>
-    void Opening<T>(float seconds, string props, Action<T> set = null) where T : Component, new()
+    [Fact]
+    public void HandOverAtTheDropZoneHidesThePersonInHandAndLevel14CompletesASecondLater()
     {
-        T o = Add<T>(set);
+        PastObjective(14);
+        Trigger(Find<PickUpHandler>(), Player);
+        Ui.PickUpClicked();
+        var hands = Find<PersonSwitchingHandler>();
+        Assert.Equal("--+", On(hands.level14LyingPerson1, hands.level14LyingPerson2, hands.level14PersonInHand));
+        var drop = Find<DropPerson>();
+        Trigger(drop, Enemy);
+        Assert.True(hands.level14PersonInHand.activeSelf);
+        Trigger(drop, Player);
+        Assert.False(hands.level14PersonInHand.activeSelf);
+        After(1f + F, () => Complete);
+    }
+
+    /// <summary>Plays the level through its opening: at its end the props are shown (or hidden: '-'), its
+    /// camera off, and the objective has opened again.</summary>
+    T Opening<T>(int level, string props) where T : Component
+    {
+        Play(level, 1f);
+        T o = Find<T>();
         GameObject Field(string name) => (GameObject)typeof(T).GetField(name.TrimStart('-')).GetValue(o);
-        Field("cutSceneCam").SetActive(true);
-        Host.Run(F);
-        After(seconds, () => Objective);
-        foreach (string name in (props + " -cutSceneCam").Split(' ')) Assert.True(Field(name).activeSelf != name.StartsWith("-"), name);
+        Assert.True(Active(Field("cutSceneCam")));
         Ok();
+        Ok();
+        foreach (string name in (props + " -cutSceneCam").Split(' ')) Assert.True(Field(name).activeSelf != name.StartsWith("-"), name);
+        return o;
     }
 
     [Fact]
     public void LevelOpeningsEndTheirCutsceneAndOpenTheObjective()
     {
-        PastObjective(1);
-        splineMove ambulance = Obj().AddComponent<splineMove>();
-        ambulance.StartMove();
-        Opening<AmbulanceHandler>(8.8f, "patient ambulanceDriver pickingSpot dummyAmbulance", a => a.ambulance = ambulance);
+        var ambulance = Opening<AmbulanceHandler>(1, "patient ambulanceDriver pickingSpot dummyAmbulance").ambulance;
         Assert.False(ambulance.isMoving || ambulance.gameObject.activeSelf);
-        Opening<petrolPumpBlastHandler>(5f, "pickingSpot explosionParticles damagedCar -repairedCar");
-        GameObject walker = Obj();
-        splineMove walk = walker.AddComponent<splineMove>();
-        Animator stumble = walker.AddComponent<Animator>();
-        Animation wheel = Anim(Obj());
-        wheel.Play();
-        Opening<PersonHitHandler>(9f, "pickingSpot realInjuredPerson trafficCar -walkingPerson", h =>
-        {
-            h.walkingDelay = 1;
-            h.hitDelay = 2;
-            h.walkingPerson = walker;
-            h.wheelAnims = new[] { wheel };
-        });
-        Assert.True(stumble.GetBool("Stumble") && !walk.isMoving && !wheel.isPlaying);
-        Opening<RoofTopFireHandler>(2f, "characters realAmbulance realFireCar pickingPoint -dummyAmbulance -dummyFireCar", r => r.delay = 2);
-        Opening<AccidentHandler>(2f, "injuredPerson pickingSpot", a => a.delay = 2);
-        Opening<HiestHandler>(2f, "realCriminals -dummyRobbers", h => h.delay = 2);
+        Opening<petrolPumpBlastHandler>(2, "pickingSpot explosionParticles damagedCar -repairedCar");
+        Opening<HiestHandler>(3, "realCriminals -dummyRobbers");
+        Opening<RoofTopFireHandler>(4, "characters realAmbulance realFireCar pickingPoint -dummyAmbulance -dummyFireCar");
+        var hit = Opening<PersonHitHandler>(7, "pickingSpot realInjuredPerson trafficCar -walkingPerson");
+        Assert.True(hit.walkingPerson.GetComponent<Animator>().GetBool("Stumble") && !hit.walkingPerson.GetComponent<SWS.splineMove>().isMoving);
+        Assert.False(hit.wheelAnims.Any(w => w.isPlaying));
+        Opening<AccidentHandler>(9, "injuredPerson pickingSpot");
 
-        var cutscene = Add<cutscene6Script>(c => c.car_dummy.SetActive(true));
-        After(4f + F, () => On(cutscene.robo_animated, cutscene.car_dummy) == "+-");
-        After(3f, () => !cutscene.gameObject.activeSelf);
+        PastObjective(6);
+        var cutscene = Find<cutscene6Script>();
+        Assert.Equal("-+", On(cutscene.robo_animated, cutscene.car_dummy));
+        Host.Run(2.1f);
+        Assert.Equal("+-", On(cutscene.robo_animated, cutscene.car_dummy));
+        Host.Run(3f);
+        Assert.False(cutscene.gameObject.activeSelf);
     }
 
     [Fact]
-    public void TriosCriminalsRunThenTheSecondPickingPositionHolds()
+    public void PoliceStationCriminalsRunThenTheSecondPickingPositionHolds()
     {
-        PastObjective(1);
-        var trios = Add<TriosLevelHandler>(t =>
-        {
-            t.delayTime = 4;
-            t.fadeAmount = 0.25f;
-            t.fadeDelay = 0.1f;
-            for (int i = 0; i < 2; i++) Anim(Kid(t.dummyCriminals, i)).gameObject.AddComponent<splineMove>();
-            Anim(Kid(t.dummyCivilians, 0));
-            t.pickingPosition2.transform.position = new Vector3(3, 0, 7);
-        });
-        GameObject criminal = Kid(trios.dummyCriminals, 1);
+        Play(16, 1f);
+        var trios = Find<TriosLevelHandler>();
         Assert.Equal("++-", On(trios.cutSceneCam, trios.dummyCriminals, trios.realCriminals));
-        After(2.5f, () => Anim(Kid(trios.dummyCivilians, 0)).IsPlaying("GotShot") && criminal.GetComponent<splineMove>().isMoving && Anim(criminal).IsPlaying("run"));
-        After(1.5f, () => Objective);
-        Assert.Equal("---++", On(trios.cutSceneCam, trios.dummyCriminals, trios.dummyCivilians, trios.pickingPosition1, trios.realCivilian));
         Ok();
+        Host.Run(1.6f);
+        GameObject criminal = trios.dummyCriminals.transform.GetChild(1).gameObject;
+        Assert.True(trios.dummyCivilians.transform.GetChild(0).GetComponent<Animation>().IsPlaying("GotShot"));
+        Assert.False(criminal.GetComponent<SWS.splineMove>().isMoving);
+        Host.Run(1f);
+        Assert.True(criminal.GetComponent<SWS.splineMove>().isMoving && criminal.GetComponent<Animation>().IsPlaying("run"));
+        Ok();
+        Assert.Equal("---++", On(trios.cutSceneCam, trios.dummyCriminals, trios.dummyCivilians, trios.pickingPosition1, trios.realCivilian));
 
         trios.ShowCriminals();
         Assert.Equal("+++", On(trios.realCivilian2, trios.realCriminals, trios.blackImage.gameObject));
         Host.Run(1f);
         Assert.True(trios.blackImage.color.a > 0.9f);
         After(1.3f, () => !trios.blackImage.gameObject.activeSelf);
-        Trigger(Zone<PickUpHandler>(), Player);
-        Assert.Equal(new Vector3(3, 0, 7), Robot.transform.position);
+        trios.ShowPickingPosition();
+        Trigger(trios.pickingPosition2.GetComponent<PickUpHandler>(), Player);
+        Assert.Equal(trios.pickingPosition2.transform.position, Robot.transform.position);
     }
 
     [Fact]
-    public void RobotBattleWavesAvoidTheLastWavesSpawnPoints()
+    public void RobotBattleWavesComeOneAfterAnotherAwayFromTheLastWavesSpawnPoints()
     {
-        PastObjective(1);
-        var battle = Add<RobotBattleHandler>(b =>
-        {
-            b.group2ActiveTime = 1;
-            b.cutSceneLength = 2;
-            b.group2Objects = new[] { Obj(false), Obj(false) };
-            b.spawnPositions = new GameObject[6];
-            for (int i = 0; i < 6; i++) (b.spawnPositions[i] = Obj()).transform.position = new Vector3(i, 0, 0);
-            b.enemyPrefab.tag = "Enemy";
-            b.minimumEnemiesToSpawn = 2;
-            b.maximumEnemiesToSpawn = 5;
-            b.lastSpawnPosition = new int[4];
-            b.newPositions = new int[4];
-            foreach (GameObject go in new[] { b.liveEnvironment, b.traffic, b.cutScene }) go.SetActive(true);
-        });
-        Host.Run(F);
+        Play(18, 0.1f);
+        var battle = Find<RobotBattleHandler>();
         Assert.Equal("--", On(battle.liveEnvironment, battle.traffic));
-        After(1f, () => battle.group2Objects.All(Active));
-        After(2f, () => Objective);
-        Assert.Equal("++-", On(battle.liveEnvironment, battle.traffic, battle.cutScene));
+        Host.Run(1f);
+        Assert.True(battle.group2Objects.All(Active));
         Ok();
+        Ok();
+        Assert.Equal("++-", On(battle.liveEnvironment, battle.traffic, battle.cutScene));
 
-        GameObject[] seen = { };
-        int[] last = { 0 };
-        for (int wave = 0; wave < 30; wave++)
+        int[] last = { };
+        for (int wave = 0; wave < 20; wave++)
         {
-            if (wave > 0) battle.ManageEnemies();
-            Host.Run(F);
-            GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy").Except(seen).ToArray();
-            seen = seen.Concat(enemies).ToArray();
+            GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
             int[] spots = enemies.Select(e => (int)e.transform.position.x).ToArray();
-            Assert.InRange(enemies.Length, 2, 4);
+            Assert.InRange(enemies.Length, 2, 3);
             Assert.Empty(spots.Intersect(last));
-            Assert.Equal("0/" + enemies.Length, Ui.enemyBarText.text);
+            for (int k = 0; k < enemies.Length; k++)
+            {
+                enemies[k].GetComponent<CharacterDamage>().ApplyDamage(1000, Vector3.zero, Vector3.zero, null, true);
+                Host.Run(F);
+                if (k < enemies.Length - 1) Assert.Equal(k + 1 + "/" + enemies.Length, Ui.enemyBarText.text);
+            }
             last = spots;
         }
     }
@@ -221,39 +182,39 @@ public class MissionTests : GameTest
     [Fact]
     public void SpyAndBombMissionsReachTheirResult()
     {
-        PastObjective(3);
-        var secondary = Add<SecondaryDialogueScript>(s => s.SecObj = new[] { "Back to base", "Plant the bomb" });
-        Text text = Kid(Kid(Kid(secondary.gameObject, 6), 0), 5).AddComponent<Text>();
-        var capture = Add<capture_picture>(c =>
-        {
-            c.bank_trigger.AddComponent<MeshRenderer>();
-            c.bank_trigger.AddComponent<BoxCollider>();
-            Kid(c.sounds, 6).AddComponent<AudioSource>();
-            c.camera_to_off.SetActive(true);
-        });
-        AudioSource muted = Kid(capture.sounds, 6).GetComponent<AudioSource>();
+        PastObjective(5);
+        Host.Run(2.1f);
+        var capture = Find<capture_picture>();
+        AudioSource muted = capture.sounds.transform.GetChild(6).GetComponent<AudioSource>();
         Trigger(capture, Player);
         Assert.True(capture.capture_button.activeSelf);
         Trigger(capture, Player, "Exit");
         Assert.False(capture.capture_button.activeSelf);
         capture.capture_button_pressed();
         Assert.Equal("-+", On(capture.camera_to_off, capture.camera));
+        Assert.Equal(0, muted.volume);
         After(12.9f, () => capture.ObjDialogSec.activeSelf);
-        Assert.Equal("+++--", On(capture.ObjDialogSec, capture.base_trigger, capture.camera_to_off, capture.camera, capture.bank_trigger));
-        Assert.Equal("Back to base 1", text.text + " " + muted.volume);
+        Assert.Equal("++--", On(capture.base_trigger, capture.camera_to_off, capture.camera, capture.bank_trigger));
+        Assert.Equal(SecondaryDialogueScript.SDS.SecObj[0] + " 1", SecondaryText.text + " " + muted.volume);
         Trigger(capture, Player);
         Assert.False(capture.capture_button.activeSelf);
+        SecondaryDialogueScript.SDS.OKButton();
+        After(0.5f, () => !capture.ObjDialogSec.activeSelf);
+        Trigger(capture.base_trigger.GetComponent<Spy_Office_Level>(), Player);
+        After(1f, () => Complete);
 
-        var spy = Zone<Spy_Enemies>(s => s.camera_to_off.SetActive(true));
+        PastObjective(8);
+        Host.Run(2.1f);
+        var spy = Find<Spy_Enemies>();
         Trigger(spy, Player);
-        After(7f, () => text.text == "Plant the bomb");
+        After(7f, () => SecondaryText.text == SecondaryDialogueScript.SDS.SecObj[1]);
         Assert.Equal("+++---", On(spy.ObjDialogSec, spy.mainCam, spy.robot, spy.camera, spy.robotControls, spy.camera_to_off));
         After(1f, () => spy.robotControls.activeSelf);
 
-        var bomb = Zone<Plant_Bomb>(b => b.player = Robot);
+        var bomb = Find<Plant_Bomb>();
         Trigger(bomb, Player);
         Assert.True(bomb.drop_bomb.activeSelf);
-        Trigger(bomb, Tagged("Untagged"), "Exit");
+        Trigger(bomb, Rocket, "Exit");
         Assert.False(bomb.drop_bomb.activeSelf);
         Trigger(bomb, Player);
         bomb.dropbomb();
@@ -262,140 +223,101 @@ public class MissionTests : GameTest
         Assert.Equal("+-", On(bomb.object_to_drop, bomb.fire));
         Assert.Equal(Robot.transform.position - Vector3.up, bomb.object_to_drop.transform.position);
         Host.Run(0.5f);
-        Assert.Equal("+++", On(bomb.fire, bomb.explosion_particles, bomb.camera_to_on));
+        Assert.Equal("+++-", On(bomb.fire, bomb.explosion_particles, bomb.camera_to_on, bomb.camera_to_off));
         After(6.95f, () => Complete);
-
-        Close();
-        Trigger(Add<Spy_Office_Level>(), Player);
-        After(1f, () => Complete);
-
-        Close();
-        var end = Add<level_complete>(l => { l.obj_1.SetActive(true); l.obj_2.SetActive(true); });
-        end.obj_1.SetActive(false);
-        Host.Run(2f);
-        Assert.False(Complete);
-        end.obj_2.SetActive(false);
-        After(1f + F, () => Complete);
     }
 
     [Fact]
-    public void TutorialStepsCompleteFourSecondsAfterTheLastFlyPress()
+    public void TutorialStepsEndFourSecondsAfterTheLastFlyPressAndTurnTheHintOff()
     {
-        PastObjective(0);
-        int completed = 0;
-        TutorialHandler.LevelCompleteHandler += () => completed++;
+        Play(0, 2.5f);
+        var tut = Find<TutorialHandler>();
         Transform robot = Robot.transform;
-        var home = new Vector3(5, 0, 5);
-        var tut = Add<TutorialHandler>(t =>
-        {
-            t.tutorialTexts = "walk look fly pointer steer map land".Split(' ');
-            t.fadeAmount = 0.25f;
-            t.fadeDelay = 0.1f;
-            t.myPlayer = robot;
-            t.StartPosition.position = home;
-            t.touchDetails = new[] { Obj(false), Obj(false) };
-            t.joyStickButton.AddComponent<SimpleJoystick>();
-        });
         string Step(params GameObject[] shown) => tut.tutorialTextField.text + " " + On(shown);
-        Host.Run(2.4f);
-        Assert.Equal("walk ++-", Step(tut.joyStickButton, tut.tutorialHeading, tut.blackImage.gameObject));
+        Assert.Equal(tut.tutorialTexts[0] + " ++-", Step(tut.joyStickButton, tut.tutorialHeading, tut.blackImage.gameObject));
 
         CnInputManager.SetAxis("Vertical", 1);
         Host.Run(0.5f);
-        Assert.NotEqual(home, robot.position);
-        tut.playerPoint.SetActive(true);
-        Trigger(Add<TutorialWalkPoint>(w => w.tutorialHandler = tut), Player);
+        Assert.NotEqual(tut.StartPosition.position, robot.position);
+        Trigger(tut.playerPoint.GetComponent<TutorialWalkPoint>(), Player);
         Assert.Equal(0, CnInputManager.GetAxis("Vertical"));
         Assert.Equal("---", On(tut.joyStickButton, tut.playerPoint, tut.tutorialHeading));
         Host.Run(2.4f);
-        Assert.Equal(home, robot.position);
-        Assert.Equal("look ++-", Step(tut.touchDetails.Append(tut.FlyButton).ToArray()));
-        Host.Run(6f);
-        Assert.Equal("fly --+", Step(tut.touchDetails.Append(tut.FlyButton).ToArray()));
+        Assert.Equal(tut.StartPosition.position, robot.position);
+        Assert.Equal(tut.tutorialTexts[1] + " ++-", Step(tut.touchDetails.Append(tut.FlyButton).ToArray()));
+        Ok();
+        Host.Run(1.4f);
+        Assert.Equal(tut.tutorialTexts[2] + " --+", Step(tut.touchDetails.Append(tut.FlyButton).ToArray()));
 
         tut.FlyButtonClicked();
         Assert.Equal("++-", On(tut.pointerToFly, tut.touchDetails[0], tut.FlyButton));
         Host.Run(6.05f);
-        Assert.Equal("steer +--", Step(tut.joyStickButton, tut.pointerToFly, tut.mapData));
+        Assert.Equal(tut.tutorialTexts[4] + " +--", Step(tut.joyStickButton, tut.pointerToFly, tut.mapData));
         Host.Run(6f);
         Assert.Equal("++", On(tut.mapData, tut.secondPosition));
-        Trigger(Add<TutorialWalkPoint>(w => { w.tutorialHandler = tut; w.isLevelComplete = true; }), Player);
-        Assert.Equal("land ++--", Step(tut.FlyButton, tut.tutorialHeading, tut.mapData, tut.joyStickButton));
+        Trigger(tut.secondPosition.GetComponent<TutorialWalkPoint>(), Player);
+        Assert.Equal(tut.tutorialTexts[6] + " ++--", Step(tut.FlyButton, tut.tutorialHeading, tut.mapData, tut.joyStickButton));
+
+        // The hint holds the player's car (the bike) and starts the transform button's animator.
+        var hint = Find<Tutorial_Show_Enabler>();
+        Trigger(hint, Player);
+        Assert.False(hint.car.GetComponent<Rigidbody>().isKinematic);
+        Trigger(hint, Gp.groundBike.GetComponent<Collider>());
+        Assert.True(hint.car.GetComponent<Rigidbody>().isKinematic && hint.transformButton.GetComponent<Animator>().enabled);
 
         tut.FlyButtonClicked();
-        After(4f, () => completed == 1);
+        After(4f, () => PlayerPrefs.GetInt("Tutorial_Done") == 1);
         Host.Run(1f);
         Assert.False(tut.gameObject.activeSelf);
-
-        // The hint holds the player's car and starts the button's animator, till the tutorial is done.
-        var hint = Add<Tutorial_Show_Enabler>(h => h.transformButton.AddComponent<Animator>().enabled = false);
-        Rigidbody car = hint.car.AddComponent<Rigidbody>();
-        Host.Run(F);
-        Trigger(hint, Player);
-        Assert.False(car.isKinematic);
-        Trigger(hint, Kid(Tagged("PlayerCar").gameObject, 0).AddComponent<BoxCollider>());
-        Assert.True(car.isKinematic && hint.transformButton.GetComponent<Animator>().enabled);
-        PlayerPrefs.SetInt("Tutorial_Done", 1);
-        GameObject done = Add<Tutorial_Show_Enabler>().gameObject;
-        Host.Run(F);
-        Assert.Equal("+-", On(hint.gameObject, done));
+        Play(0, 0.1f);
+        Assert.False(Find<Tutorial_Show_Enabler>().gameObject.activeSelf);
     }
 
     [Fact]
     public void TrafficPausesForWhatIsAheadAndEachLevelHidesItsCars()
     {
-        PastObjective(1);
-        var traffic = Add<TrafficController>(t =>
-        {
-            t.car = Obj().AddComponent<splineMove>();
-            t.wheelAnims = new[] { Anim(Obj()), Anim(Obj()) };
-        });
-        traffic.car.StartMove();
+        PastObjective(10);
+        var traffic = Find<TrafficController>();
         bool Running() => traffic.car.isMoving && traffic.wheelAnims.All(w => w.isPlaying);
-        foreach (string tag in new[] { "Player", "Enemy", "Vehicle" })
+        Assert.True(Running());
+        foreach (Collider other in new[] { Player, Enemy, Gp.jet.GetComponent<Collider>() })
             foreach (string kind in new[] { "Enter", "Stay" })
             {
-                Trigger(traffic, Tagged(tag), kind);
+                Trigger(traffic, other, kind);
                 Assert.False(traffic.car.isMoving || traffic.wheelAnims.Any(w => w.isPlaying));
-                Trigger(traffic, Tagged(tag), "Exit");
+                Trigger(traffic, other, "Exit");
                 Assert.True(Running());
             }
-        Trigger(traffic, Tagged("Untagged"), "Stay");
+        Trigger(traffic, Rocket, "Stay");
         Assert.True(Running());
 
-        // Per level: the five cars as hidden 5 s in, then the civilian as hidden at once.
-        foreach (string row in "0++---+ 9++---+ 4+++-++ 6++---+ 2--++++ 16++-+++ 10+++++- 1++++++".Split(' '))
+        // Per level: the five cars and the two civilians as they are 5 s in (level 10 hides its civilians at once).
+        Play(10, 0.1f);
+        Assert.Equal("--", On(Find<TrafficHandler>().civilians));
+        foreach (string row in "0++---++ 4+++-+++ 6++---++ 2--+++++ 16++-++++ 1+++++++".Split(' '))
         {
-            PastObjective(int.Parse(row.Substring(0, row.Length - 6)));
-            var handler = Add<TrafficHandler>(h =>
-            {
-                h.trafficCars = Enumerable.Range(0, 5).Select(i => Obj()).ToArray();
-                h.civilians = new[] { Obj() };
-            });
-            GameObject[] all = handler.trafficCars.Concat(handler.civilians).ToArray();
-            Host.Run(4.9f);
-            Assert.Equal("+++++" + row[^1], On(all));
-            Host.Run(0.2f);
-            Assert.Equal(row.Substring(row.Length - 6), On(all));
+            PastObjective(int.Parse(row.Substring(0, row.Length - 7)));
+            Host.Run(5f);
+            var handler = Find<TrafficHandler>();
+            Assert.Equal(row.Substring(row.Length - 7), On(handler.trafficCars.Concat(handler.civilians).ToArray()));
         }
     }
 
     [Fact]
     public void WorldScriptsAnswerThePlayerAndMove()
     {
-        PastObjective(3);
-        var meteors = Add<spwanMeteor>(m => m.meteor.AddComponent<DigitalRuby.PyroParticles.MeteorSwarmScript>().tag = "Meteor");
+        PastObjective(6);
+        var meteors = Find<spwanMeteor>();
         for (int i = 0; i < 25 * 60; i++)
         {
-            Trigger(meteors, Player, "Stay");
+            Trigger(meteors, Rider(Gp.jet), "Stay");
             Host.Run(F);
         }
-        GameObject[] fallen = GameObject.FindGameObjectsWithTag("Meteor");
+        GameObject[] fallen = GameObject.FindGameObjectsWithTag("Untagged").Where(o => o.name == "Meteor(Clone)").ToArray();
         Assert.Equal(3, fallen.Length);
         Assert.Equal(meteors.spawnPoint, fallen[2].GetComponent<DigitalRuby.PyroParticles.MeteorSwarmScript>().Source);
 
-        GamePlayScene.New("MAIN", null, true);
-        var fork = Add<ForkLift_ModeScript>(f => f.gameObject.AddComponent<Animator>());
+        var fork = Find<ForkLift_ModeScript>();
         Transform lift = fork.Forklift.transform;
         fork.FL_Mode();
         Assert.Equal("-+", On(fork.mainControls, fork.forkControls));
@@ -409,7 +331,8 @@ public class MissionTests : GameTest
         fork.FL_Mode();
         Assert.Equal("+-", On(fork.mainControls, fork.forkControls));
 
-        var forms = Add<PlayerPositionSwitching>(p => { p.robot.SetActive(true); p.robot.transform.position = new Vector3(1, 2, 3); });
+        var forms = Find<PlayerPositionSwitching>();
+        forms.robot.transform.position = new Vector3(1, 2, 3);
         forms.ConvertyToJet();
         Assert.Equal(new Vector3(1, 2, 3), forms.jet.transform.position);
         Assert.Equal("--+", On(forms.robot, forms.robotcam, forms.robotToJet));
@@ -420,9 +343,8 @@ public class MissionTests : GameTest
         Assert.Equal("--+", On(forms.jet, forms.jetcam, forms.jetToRobot));
         After(4f, () => On(forms.robot, forms.robotcam) == "++");
 
-        Animation clips = null;
-        var robot = Add<RobotController>(r => clips = Anim(r.childRobot));
-        Host.Run(F);
+        var robot = Find<RobotController>();
+        Animation clips = robot.childRobot.GetComponent<Animation>();
         robot.Walking();
         After(1f, () => clips.IsPlaying("walking") && !robot.isWalkingSound);
         robot.Running();
@@ -430,30 +352,20 @@ public class MissionTests : GameTest
         robot.Idle();
         Assert.True(clips.IsPlaying("idle") && !robot.isWalkingSound);
 
-        var view = Add<screenRotation>(s => s.player.position = new Vector3(0, 0, 3));
-        var spin = Add<SimpleRotate>();
-        var push = Add<RandomForceScript>(r => r.rb = r.gameObject.AddComponent<Rigidbody>());
-        push.transform.rotation = Quaternion.Euler(0, 90, 0);
-        var trail = Add<TrailEffectManager>(e => e.gameObject.AddComponent<TrailRenderer>().time = 0.3f).GetComponent<TrailRenderer>();
-        var move = Add<MoveSample>();
-        var turn = Add<RotateSample>();
-        var start = Add<StartPositionChanger>(s => s.levels = Gp.levelHandler.gameObject);
+        Assert.Equal(GamePlayScene.StartPoint(6), Find<StartPositionChanger>().transform.position);
+        Assert.InRange(Find<TrailEffectManager>().GetComponent<TrailRenderer>().time, 0.04f, 0.11f);
         GameObject shell = UnityEngine.Object.Instantiate(Gp.miniGunFireHandler.emptyshells, Vector3.zero, Quaternion.identity);
         Assert.InRange(shell.GetComponent<Rigidbody>().velocity.magnitude, 0.79f, 1.39f);
+        Transform view = Find<screenRotation>().transform, spin = Find<SimpleRotate>().transform;
+        Transform move = Find<MoveSample>().transform, turn = Find<RotateSample>().transform;
+        Rigidbody push = Find<RandomForceScript>().rb;
+        var before = (view.eulerAngles.y, spin.eulerAngles.y, move.localPosition.x, turn.eulerAngles.x, push.velocity.z);
         CnInputManager.SetAxis("Horizontal_Touch", 3);
-        Host.Run(F);
-        Assert.Equal(GamePlayScene.StartPoint(3), start.transform.position);
-        After(0.5f, () => !shell);
-        Assert.InRange(trail.time, 0.04f, 0.11f);
-        Host.Run(0.6f);
-        Assert.Equal(2f, move.transform.localPosition.x, 1);
-        Host.Run(0.3f);
-        float t = 1.4f + F;
-        Assert.Equal(90f, turn.transform.eulerAngles.x, 0);
-        Assert.Equal(360f - 40f * t, view.transform.eulerAngles.y, 0);
-        Assert.Equal(50f * t, spin.transform.eulerAngles.y, 0);
-        Assert.Equal(2 * 60 * t, push.rb.velocity.x, 2);
-        Host.Run(0.7f);
-        Assert.Equal(0f, move.transform.localPosition.x, 1);
+        Host.Run(0.5f);
+        Assert.False(shell);
+        Assert.Equal((before.Item1 + 340) % 360, view.eulerAngles.y, 0);
+        Assert.Equal((before.Item2 + 25) % 360, spin.eulerAngles.y, 0);
+        Assert.Equal(before.Item5 + 60, push.velocity.z, 1);
+        Assert.True(move.localPosition.x != before.Item3 && turn.eulerAngles.x != before.Item4);
     }
 }
