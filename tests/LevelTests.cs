@@ -463,7 +463,6 @@ public class LevelTests : GameTest
         PastObjective(6);
         GameObject jet = Gp.jet;
         var damage = jet.GetComponent<DamageManager>();
-        damage.deadTruck.SetActive(true);
         damage.ApplyDamage(30, null);
         Assert.Equal(70f, damage.HP);
         Assert.Equal(0.8f, Gp.healthBarFiller.fillAmount, 3);

@@ -96,8 +96,11 @@ public class MenuTests : GameTest
         {
             var menu = Menu();
             Assert.Equal(visit % 3 == 0 && visit < 7, Active(menu.rateUsDialogue));
+            if (visit == 3) Find<RateUsHandler>().NotNowClicked();
             if (visit == 6) Find<RateUsHandler>().RateUsClicked();
+            Assert.False(Active(menu.rateUsDialogue));
         }
+        Assert.Contains("OpenURL http://studio.example/rate/", output.ToString());
 
         Host.Press(KeyCode.Escape, true);
         Host.Run(0.9f);
@@ -157,28 +160,16 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void RateUsRateNotNowAndDislike()
+    public void RateUsDislikeSendsFeedbackAndStopsAsking()
     {
+        Menu();
+        Menu();
         var dialogue = Menu().rateUsDialogue;
-        var rate = dialogue.GetComponent<RateUsHandler>();
-        dialogue.SetActive(true);
-        rate.NotNowClicked();
-        Assert.False(Active(dialogue));
-        Assert.Equal(0, PlayerPrefs.GetInt("RateUs"));
-
-        dialogue.SetActive(true);
-        rate.DislikeClicked();
+        dialogue.GetComponent<RateUsHandler>().DislikeClicked();
         Assert.False(Active(dialogue));
         Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
         Assert.Contains("Feedback email", output.ToString());
         Assert.DoesNotContain("OpenURL", output.ToString());
-
-        PlayerPrefs.SetInt("RateUs", 0);
-        dialogue.SetActive(true);
-        rate.RateUsClicked();
-        Assert.False(Active(dialogue));
-        Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
-        Assert.Contains("OpenURL http://studio.example/rate/", output.ToString());
     }
 
     [Fact]
