@@ -112,7 +112,7 @@ public class MissionTests : GameTest
         Opening<RoofTopFireHandler>(4, "characters realAmbulance realFireCar pickingPoint -dummyAmbulance -dummyFireCar");
         var hit = Opening<PersonHitHandler>(7, "pickingSpot realInjuredPerson trafficCar -walkingPerson");
         Assert.True(hit.walkingPerson.GetComponent<Animator>().GetBool("Stumble") && !hit.walkingPerson.GetComponent<SWS.splineMove>().isMoving);
-        Assert.False(hit.wheelAnims.Any(w => w.isPlaying));
+        Assert.DoesNotContain(hit.wheelAnims, w => w.isPlaying);
         Opening<AccidentHandler>(9, "injuredPerson pickingSpot");
 
         PastObjective(6);
