@@ -99,10 +99,14 @@ public class SoundManager : MonoBehaviour {
 	}
 	public void SetMiniGunFiredSound(bool check)
 	{
-		if (check && !levelCompleted) {
-			if (!miniGunFireSound.isPlaying) {
-				miniGunFireSound.volume = soundValue;
-				miniGunFireSound.Play ();
+		if(!levelCompleted){
+			if (check) {
+				if (!miniGunFireSound.isPlaying) {
+					miniGunFireSound.volume = soundValue;
+					miniGunFireSound.Play ();
+				}
+			} else {
+				miniGunFireSound.Stop ();
 			}
 		} else {
 			miniGunFireSound.Stop ();
