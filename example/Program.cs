@@ -69,7 +69,7 @@ static class Program
                 Component script = Script(w[1], false);
                 PropertyInfo property = w.Length == 2 ? null : script.GetType().GetProperty(w[2]);
                 object value = w.Length == 2 ? script.gameObject : property != null ? property.GetValue(script) : Field(script, w[2]).GetValue(script);
-                if (w.Length > 3) value = ((value as Component)?.gameObject ?? (GameObject)value).GetComponent(typeof(GameObject).Assembly.GetTypes().First(t => t.Name == w[3]));
+                if (w.Length > 3) value = ((value as Component)?.gameObject ?? (GameObject)value).GetComponent(TypeNamed(w[3]) ?? throw new Exception("no component " + w[3]));
                 Console.WriteLine(string.Join(".", w.Skip(1)) + " = " + Show(value));
                 break;
             default:
@@ -81,16 +81,21 @@ static class Program
         script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
         ?? throw new Exception(script.GetType().Name + " has no field " + name);
 
+    /// <summary>A component type of the game or the engine stand-in, by its name.</summary>
+    static Type TypeNamed(string name) =>
+        typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
+
     /// <summary>The scene's script of that name, on an active object, else one the game made while
     /// playing; a look may fall back to an inactive one.</summary>
     static Component Script(string name, bool activeOnly)
     {
         var found = GamePlayScene.Scripts.Where(c => c && c.GetType().Name == name).ToList();
-        Type type = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
-        Component made = type == null ? null : (Component)UnityEngine.Object.FindObjectOfType(type);
-        if (found.Count == 0 && made == null) throw new Exception("no " + name + " in the scene");
-        return found.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? made
-            ?? (activeOnly ? throw new Exception("no active object holds " + name) : found[0]);
+        Component active = found.FirstOrDefault(c => c.gameObject.activeInHierarchy);
+        if (active != null) return active;
+        Type type = TypeNamed(name);
+        if (type != null && UnityEngine.Object.FindObjectOfType(type) is Component made) return made;
+        if (found.Count == 0) throw new Exception("no " + name + " in the scene");
+        return activeOnly ? throw new Exception("no active object holds " + name) : found[0];
     }
 
     static string Number(float value) => value.ToString(CultureInfo.InvariantCulture);

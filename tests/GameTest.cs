@@ -76,10 +76,19 @@ public abstract class GameTest : IDisposable
     /// <summary>The levels whose opening shows the objective again at its end.</summary>
     static readonly int[] Openings = { 1, 2, 3, 4, 7, 9, 16, 17, 18 };
 
+    /// <summary>Plays frame by frame until it is done, for at most that many frames.</summary>
+    protected static void Until(Func<bool> done, int frames = 3600)
+    {
+        for (int i = 0; i < frames && !done(); i++) Host.Run(1 / 60f);
+    }
+
+    /// <summary>A trigger message to the zone's object, from that collider.</summary>
+    protected static void Trigger(Component zone, Collider other, string kind = "Enter") => zone.gameObject.SendMessage("OnTrigger" + kind, other);
+
     /// <summary>Plays until the objective dialogue opens (at most 20 s), then presses OK.</summary>
     protected static void Ok()
     {
-        for (int i = 0; i < 1200 && !Active(Ui.objectiveDialogue.gameObject); i++) Host.Run(1 / 60f);
+        Until(() => Active(Ui.objectiveDialogue.gameObject), 1200);
         Assert.True(Active(Ui.objectiveDialogue.gameObject));
         Ui.objectiveDialogue.OkButtonClicked();
     }

@@ -20,12 +20,7 @@ public class LevelTests : GameTest
 
     static void Frame() => Host.Run(1 / 60f);
 
-    static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 3600 && !done(); i++) Frame();
-    }
-
-    static void Enter(Component area, GameObject other) => area.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
+    static void Enter(Component area, GameObject other) => Trigger(area, other.GetComponent<Collider>());
 
     // 1. Level set-up
     [Fact]

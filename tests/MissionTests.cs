@@ -23,8 +23,6 @@ public class MissionTests : GameTest
 
     static bool Drawn(Component zone) => zone.transform.GetComponentsInChildren<SkinnedMeshRenderer>()[0].enabled;
 
-    static void Trigger(Component zone, Collider other, string kind = "Enter") => zone.gameObject.SendMessage("OnTrigger" + kind, other);
-
     /// <summary>'+' for each active object, '-' for an inactive one.</summary>
     static string On(params GameObject[] objects) => string.Concat(objects.Select(o => o.activeSelf ? '+' : '-'));
 
