@@ -272,6 +272,7 @@ public class GamePlayManager : MonoBehaviour
     void Start()
     {
         dummyenv.SetActive(false);
+        GameConstants.isIdleAnim = false;
         SoundManager.instance.SetGp(true);
         // Shows the kill counter 10 seconds after start. SetEnemiesToKill refreshes it sooner if a
         // level sets a count.
@@ -284,7 +285,7 @@ public class GamePlayManager : MonoBehaviour
 
     /// <summary>
     /// The level number decides the starting vehicle and when the conversion buttons appear. Levels
-    /// 10–14 start in a driving setup, levels 2, 4, 6 and 9 start on jet controls straight away,
+    /// 11–13 start in a driving setup, levels 2, 4, 6 and 9 start on jet controls straight away,
     /// and every other level starts as the robot. Levels 2, 4 and 9 also hide all guns and fire
     /// buttons.
     /// </summary>
@@ -297,7 +298,7 @@ public class GamePlayManager : MonoBehaviour
             playerCam.SetActive(false);
             gpUiManager.RccControlsActive();
         }
-        else if(GameConstants.currentLevel==13 || GameConstants.currentLevel == 14 || GameConstants.currentLevel == 10 || GameConstants.currentLevel == 11)
+        else if(GameConstants.currentLevel==13 || GameConstants.currentLevel == 11)
         {
             // The 12-second wait keeps the conversion buttons hidden during the opening of the
             // level.
@@ -872,6 +873,7 @@ public class GamePlayManager : MonoBehaviour
         jet.SetActive(true);
         bl_MiniMaphandler.m_Target = jet;
         convertedBike.SetActive(false);
+        GameConstants.isIdleAnim = true;
         gpUiManager.JetControlsActive();
         yield return new WaitForSeconds(2f);
         flyingcarDeActiveButton.SetActive(true);

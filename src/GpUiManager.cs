@@ -108,12 +108,17 @@ public class GpUiManager : MonoBehaviour
     #endregion
 
     #region Controls
-    /// <summary>The set of controls last shown is the one ShowControls brings back.</summary>
+    /// <summary>The set of controls last shown, unless the game has hidden it since, is the one
+    /// ShowControls brings back.</summary>
     void SetControls(GameObject controls, bool show)
     {
         if (show)
         {
             currentControls = controls;
+        }
+        else if (controls == currentControls)
+        {
+            currentControls = null;
         }
         controls.SetActive(show);
     }
@@ -150,13 +155,19 @@ public class GpUiManager : MonoBehaviour
 
     void HideControls()
     {
-        currentControls.SetActive(false);
+        if (currentControls != null)
+        {
+            currentControls.SetActive(false);
+        }
     }
 
     public void ShowControls(GameObject dialogueReference)
     {
         dialogueReference.SetActive(false);
-        currentControls.SetActive(true);
+        if (currentControls != null)
+        {
+            currentControls.SetActive(true);
+        }
     }
 
     public void SetFlying(bool isFlying)

@@ -21,7 +21,7 @@ public class HeroControllerExtension : MonoBehaviour
     public PersonSwitchingHandler personSwitchingHandler;
     private float health;
     private HeroCtrl heroCtrl;
-    private bool wasFlying, hasPerson;
+    private bool wasFlying;
     #endregion
 
     void Awake()
@@ -44,9 +44,8 @@ public class HeroControllerExtension : MonoBehaviour
     /// bike levels): once HeroCtrl holds the person, the lying person gives way to the carried one.</summary>
     public void PersonPickedUp()
     {
-        if (GetComponent<HeroCtrl>().holdingPerson && !hasPerson)
+        if (GetComponent<HeroCtrl>().holdingPerson)
         {
-            hasPerson = true;
             personSwitchingHandler.SwitchPersons();
             if (HasPickedUpPerson != null)
             {

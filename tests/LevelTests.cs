@@ -57,12 +57,12 @@ public class LevelTests : GameTest
     [Fact]
     public void RobotLevelShowsItsButtonsAt12s()
     {
-        PastObjective(0);
+        PastObjective(10);
         Assert.True(Active(Gp.myPlayer) && Ui.objectiveDialogue.commoncontrols.All(Active));
         Assert.False(Active(Gp.jet) || Active(Gp.carButton));
-        Host.Run(2.1f);
+        Host.Run(10.1f);
         Assert.True(Active(Gp.carButton) && Active(Gp.playerCam) && Active(Ui.robotControls));
-        Assert.False(Active(Ui.jetControls));
+        Assert.False(Active(Ui.jetControls) || Active(Ui.rccControls));
     }
 
     [Fact]
@@ -319,11 +319,13 @@ public class LevelTests : GameTest
         Host.Run(2.1f);
         Gp.myPlayer.transform.position = new Vector3(5, 0, 8);
         Ui.BikeModeClicked();
+        Ui.SetGamePaused(true);
+        Find<PauseHandler>().ResumeClicked();
         Assert.True(Active(Gp.transferRobo));
         Assert.False(Active(Gp.myPlayer) || Active(Gp.carButton) || Active(Ui.robotControls));
         Host.Run(3.05f);
         Assert.Equal(new Vector3(5, 0, 8), Gp.groundBike.transform.position);
-        Assert.True(Active(Gp.groundBike) && Active(Gp.bikeCamera) && Active(Ui.rccControls));
+        Assert.True(Active(Gp.groundBike) && Active(Gp.bikeCamera) && Active(Ui.rccControls) && !Active(Ui.robotControls));
         Assert.True(Gp.bl_MiniMaphandler.m_Target == Gp.groundBike && !Active(Gp.robotButton));
         Host.Run(2f);
         Assert.True(Active(Gp.robotButton));
@@ -349,6 +351,8 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector3(4, 4, 6), Gp.convertedBike.transform.position);
         Assert.False(Active(Gp.groundBike) || Active(Ui.rccControls) || Active(Gp.flyingcarActiveButton));
         Until(() => Active(jet));
+        Frame();
+        Assert.True(jet.GetComponent<PlayerController>().controls.All(Active));
         Assert.Equal(new Vector3(4, 4, 6), jet.transform.position);
         Assert.True(Active(Gp.jetcam) && Active(Ui.jetControls) && Gp.bl_MiniMaphandler.m_Target == jet);
         Host.Run(2f);
@@ -380,6 +384,10 @@ public class LevelTests : GameTest
         Assert.True(Active(Ui.rccControls));
         Host.Run(1f);
         Assert.True(Active(Gp.flyingcarActiveButton));
+
+        PastObjective(2);
+        Frame();
+        Assert.False(Gp.jet.GetComponent<PlayerController>().controls.Any(Active));
     }
 
     [Fact]
@@ -435,10 +443,6 @@ public class LevelTests : GameTest
 
         CnInputManager.SetAxis("PlaneHorizontal", 0);
         CnInputManager.SetAxis("PlaneVertical", 0);
-        GameConstants.isIdleAnim = true;
-        Frame();
-        Assert.True(pilot.anim.GetBool("isFlying") && pilot.controls.All(Active));
-
         pilot.BulletButton(true);
         Assert.Equal(1, Count("JetBullet(Clone)"));
         Frame();
