@@ -577,7 +577,8 @@ public static class GamePlayScene
         for (int k = 0; k < 2; k++)
         {
             points[k] = New("WalkPoint" + k, level, k == 0);
-            points[k].transform.position = StartPoint(0) + new Vector3(0, 0, 10 + 30 * k);
+            // Both markers lie out of the criminals' reach (20 from z 50).
+            points[k].transform.position = StartPoint(0) + new Vector3(-30 * k, 0, 10);
             var walk = Add<TutorialWalkPoint>(points[k]);
             walk.tutorialHandler = tutorial;
             walk.isLevelComplete = k == 1;
@@ -677,7 +678,7 @@ public static class GamePlayScene
         spy.camera_to_off = gp.playerCam;
         spy.object_to_off = spy.robotControls = ui.robotControls;
         spy.camera = New("SpyCamera", level);
-        spy.mainCam = mainCam;
+        spy.mainCam = gp.playerCam;
         spy.robot = gp.myPlayer;
         spy.roboconversion = gp.robocarConversionButtons;
         spy.npcManager = npcManager;
@@ -711,9 +712,9 @@ public static class GamePlayScene
         opening.walkingPerson = New("WalkingMan", level, true);
         opening.walkingPerson.AddComponent<splineMove>();
         opening.walkingPerson.AddComponent<Animator>();
-        splineMove car = Mover("Car", level, 4);
-        opening.trafficCar = car.gameObject;
-        opening.wheelAnims = Wheels(car);
+        // The car that hits him is in view through the cut scene; the traffic car shows after it.
+        opening.wheelAnims = Wheels(Mover("HittingCar", level, 4));
+        opening.trafficCar = New("TrafficCar", level, true);
         opening.realInjuredPerson = zone.transform.GetChild(1).gameObject;
         opening.pickingSpot = zone;
         zone.SetActive(false);

@@ -37,8 +37,9 @@ static class Program
             case "click":
                 Component target = Script(w[1], true);
                 MethodInfo method = target.GetType().GetMethod(w[2]) ?? throw new Exception(w[1] + " has no public method " + w[2]);
-                ParameterInfo[] p = method.GetParameters();
-                method.Invoke(target, p.Length == 0 ? null : new[] { Convert.ChangeType(w[3], p[0].ParameterType, CultureInfo.InvariantCulture) });
+                // The value given goes to the first parameter; those past it take their defaults.
+                method.Invoke(target, method.GetParameters().Select((p, i) => i == 0 && w.Length > 3 ? Convert.ChangeType(w[3], p.ParameterType, CultureInfo.InvariantCulture)
+                    : p.HasDefaultValue ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray());
                 Host.Run(Frame);
                 break;
             case "wait":
@@ -49,7 +50,10 @@ static class Program
             case "exit":
                 GameObject other = GameObject.FindGameObjectsWithTag(w[2]).FirstOrDefault() ?? throw new Exception("no active object tagged " + w[2]);
                 string message = "OnTrigger" + char.ToUpper(w[0][0]) + w[0].Substring(1);
-                Script(w[1], true).gameObject.SendMessage(message, other.GetComponent<Collider>());
+                Component zone = Script(w[1], true);
+                Collider own = zone.GetComponent<Collider>();
+                if (own != null && !own.enabled) throw new Exception("the collider of " + zone.name + " is disabled, and the engine sends no trigger to it");
+                zone.gameObject.SendMessage(message, other.GetComponent<Collider>());
                 Host.Run(Frame);
                 break;
             case "slide":
@@ -85,15 +89,17 @@ static class Program
     static Type TypeNamed(string name) =>
         typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
 
-    /// <summary>The scene's script of that name, on an active object, else one the game made while
-    /// playing; a look may fall back to an inactive one.</summary>
+    /// <summary>The scene's script of that name (<c>Script@object</c> names its object), on an active
+    /// object, else one the game made while playing; a look may fall back to an inactive one.</summary>
     static Component Script(string name, bool activeOnly)
     {
-        var found = GamePlayScene.Scripts.Where(c => c && c.GetType().Name == name).ToList();
+        string[] at = name.Split('@');
+        var found = GamePlayScene.Scripts.Where(c => c && c.GetType().Name == at[0] && (at.Length == 1 || c.gameObject.name == at[1])).ToList();
         Component active = found.FirstOrDefault(c => c.gameObject.activeInHierarchy);
         if (active != null) return active;
-        Type type = TypeNamed(name);
-        if (type != null && UnityEngine.Object.FindObjectOfType(type) is Component made) return made;
+        Type type = TypeNamed(at[0]);
+        Component made = type == null ? null : at.Length == 1 ? UnityEngine.Object.FindObjectOfType(type) as Component : GameObject.Find(at[1])?.GetComponent(type);
+        if (made != null) return made;
         if (found.Count == 0) throw new Exception("no " + name + " in the scene");
         return activeOnly ? throw new Exception("no active object holds " + name) : found[0];
     }
@@ -103,7 +109,7 @@ static class Program
     static string Show(object value) => value switch
     {
         GameObject go => go.activeInHierarchy ? "active" : "inactive",
-        Transform t => t.position.ToString(),
+        Transform t => t.position + ", rotation " + t.eulerAngles,
         Text text => text.text,
         Image image => "fill " + Number(image.fillAmount) + ", alpha " + Number(image.color.a),
         Slider slider => Number(slider.value),

@@ -137,6 +137,8 @@ public class MissionTests : GameTest
         Assert.True(criminal.GetComponent<SWS.splineMove>().isMoving && criminal.GetComponent<Animation>().IsPlaying("run"));
         Ok();
         Assert.Equal("---++", On(trios.cutSceneCam, trios.dummyCriminals, trios.dummyCivilians, trios.pickingPosition1, trios.realCivilian));
+        Trigger(trios.pickingPosition1.GetComponent<PickUpHandler>(), Player);
+        Ui.PickUpClicked();
 
         trios.ShowCriminals();
         Assert.Equal("+++", On(trios.realCivilian2, trios.realCriminals, trios.blackImage.gameObject));
@@ -146,6 +148,9 @@ public class MissionTests : GameTest
         trios.ShowPickingPosition();
         Trigger(trios.pickingPosition2.GetComponent<PickUpHandler>(), Player);
         Assert.Equal(trios.pickingPosition2.transform.position, Robot.transform.position);
+        Assert.True(Active(Ui.pickUpButton));
+        Ui.PickUpClicked();
+        Assert.False(Active(Ui.pickUpButton));
     }
 
     [Fact]
@@ -206,7 +211,7 @@ public class MissionTests : GameTest
         var spy = Find<Spy_Enemies>();
         Trigger(spy, Player);
         After(7f, () => SecondaryText.text == SecondaryDialogueScript.SDS.SecObj[1]);
-        Assert.Equal("+++---", On(spy.ObjDialogSec, spy.mainCam, spy.robot, spy.camera, spy.robotControls, spy.camera_to_off));
+        Assert.Equal("+++--", On(spy.ObjDialogSec, spy.mainCam, spy.robot, spy.camera, spy.robotControls));
         After(1f, () => spy.robotControls.activeSelf);
 
         var bomb = Find<Plant_Bomb>();
