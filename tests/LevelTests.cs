@@ -387,7 +387,7 @@ public class LevelTests : GameTest
 
         PastObjective(2);
         Frame();
-        Assert.False(Gp.jet.GetComponent<PlayerController>().controls.Any(Active));
+        Assert.DoesNotContain(Gp.jet.GetComponent<PlayerController>().controls, Active);
     }
 
     [Fact]
