@@ -22,8 +22,8 @@ public class DamageManager : MonoBehaviour {
 	}
 
 	public void ApplyDamage(float damage, GameObject killer){
-		// Hits are ignored once health has gone below zero.
-		if (HP < 0)
+		// Hits are ignored once health has reached zero.
+		if (HP <= 0)
 			return;
 		if (HitSound.Length > 0) {
 			AudioSource.PlayClipAtPoint (HitSound [Random.Range (0, HitSound.Length)], transform.position);

@@ -372,8 +372,8 @@ public class GamePlayManager : MonoBehaviour
         {
             GameConstants.isShowingWarning = true;
             SoundManager.instance.PlayWarningBeepSound(true);
-            StartCoroutine(DisplayWarning());
-            StartCoroutine(OffBeepSound());
+            StartCoroutine("DisplayWarning");
+            StartCoroutine("OffBeepSound");
         }
     }
     void CancelWarning()
@@ -381,7 +381,8 @@ public class GamePlayManager : MonoBehaviour
   
         GameConstants.isShowingWarning = false;
         SoundManager.instance.PlayWarningBeepSound(false);
-        StopCoroutine(DisplayWarning());
+        StopCoroutine("DisplayWarning");
+        StopCoroutine("OffBeepSound");
         SetTexture();
     }
 
@@ -390,8 +391,8 @@ public class GamePlayManager : MonoBehaviour
         smooth_camera_move();
     }
     /// <summary>
-    /// Restarts itself every 1.5 seconds for as long as isShowingWarning stays true. Clearing the
-    /// flag ends the loop at its next pass.
+    /// Restarts itself every 1.5 seconds for as long as isShowingWarning stays true. CancelWarning
+    /// stops it.
     /// </summary>
     IEnumerator DisplayWarning()
     {
@@ -399,7 +400,7 @@ public class GamePlayManager : MonoBehaviour
         {
             yield return new WaitForSeconds(.75f);
             yield return new WaitForSeconds(.75f);
-            StartCoroutine(DisplayWarning());
+            StartCoroutine("DisplayWarning");
 
         }
     }
@@ -658,12 +659,12 @@ public class GamePlayManager : MonoBehaviour
             if (enemiesKilledSoFar == totalEnemiesToKill)
             {
                 // Level type 3 never finishes on kills here. For other types, the game slows to
-                // 0.3x and the complete dialogue is invoked after 2.5 scaled seconds.
-                // JetEndCamActive changes the time scale while that delay runs.
+                // 0.3x and the complete dialogue is invoked after 2.5 scaled seconds. Except on
+                // levels 0, 1, 2 and 8, JetEndCamActive changes the time scale while that delay runs.
                 if (currentLevelType != 3)
                 {
                     Time.timeScale = 0.3f;
-                    if (GameConstants.currentLevel != 0 || GameConstants.currentLevel != 1 || GameConstants.currentLevel != 2 || GameConstants.currentLevel != 8)
+                    if (GameConstants.currentLevel != 0 && GameConstants.currentLevel != 1 && GameConstants.currentLevel != 2 && GameConstants.currentLevel != 8)
                     {
                         StartCoroutine(JetEndCamActive());
                     }

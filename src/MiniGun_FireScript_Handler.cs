@@ -76,6 +76,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
             }
             else if (gunStartFiring && hit.transform.tag.Equals("Envirenment"))
             {
+                redCrossHair.SetActive(false);
                 spawnParticle(hit.transform, hit.point);
             }
             else
@@ -83,11 +84,16 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
                 redCrossHair.SetActive(false);
             }
         }
+        else
+        {
+            redCrossHair.SetActive(false);
+        }
 
         Debug.DrawLine(startPosition.position, transform.GetChild(0).position, Color.red);   
         if (gunStartFiring)
         {
             fireBarrel_Rotation();
+            miniGun_FrontSideRotator.transform.GetChild(0).GetComponent<MeshRenderer>().enabled=true;
             firing = true;
             stopping = false;
             if (!once)
@@ -107,6 +113,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
         else if(! gunStartFiring)
         {
             newTarget = null;
+            StopCoroutine("spawnEmptyBullets");
             once = false;
             firing = false;
             stopping = true;

@@ -5,10 +5,11 @@ public class RandomForceScript : MonoBehaviour
     public Rigidbody rb;
 	
 
-	// Update is called once per frame
-	void Update ()
+	// FixedUpdate is called once per physics step
+	void FixedUpdate ()
     {
-       // A constant push of 100 along the current forward axis, applied once per rendered frame.
+       // A constant push of 100 along the current forward axis, the same each second at any frame
+       // rate.
        rb.AddForce(transform.forward * 100);
     }
 }

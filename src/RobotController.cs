@@ -59,7 +59,7 @@ public class RobotController : MonoBehaviour
         if (!isWalkingSound)
         {
             isWalkingSound = true;
-            StartCoroutine(SoundWait());
+            StartCoroutine("SoundWait");
         }
         // Clip names "walking", "running" and "idle" must exist on that Animation.
         mAnimation.CrossFade("walking");
@@ -79,7 +79,7 @@ public class RobotController : MonoBehaviour
 
     public void Idle()
     {
-        StopCoroutine(SoundWait());
+        StopCoroutine("SoundWait");
         isWalkingSound = false;
         mAnimation.CrossFade("idle");
     }

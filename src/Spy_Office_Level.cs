@@ -7,6 +7,9 @@ public class Spy_Office_Level : MonoBehaviour {
 	public delegate void LevelComplete ();
 	public static event LevelComplete LevelCompleteHandler;
 
+	// The player and a vehicle can both enter, or the player can leave and come back: the level
+	// completes once.
+	private bool once = false;
 
 	// Use this for initialization
 	void Start () {
@@ -19,7 +22,8 @@ public class Spy_Office_Level : MonoBehaviour {
 	}
 
 	void OnTriggerEnter (Collider other){
-		if (other.tag.Equals ("Player") || other.tag.Equals ("Vehicle")) {
+		if ((other.tag.Equals ("Player") || other.tag.Equals ("Vehicle")) && !once) {
+			once = true;
 			StartCoroutine (CompleteLevel ());
 		}
 	}

@@ -12,14 +12,17 @@ public class level_complete : MonoBehaviour {
 
 	public GameObject obj_1;
 	public GameObject obj_2;
+	// Both stay inactive frame after frame; the level completes once.
+	bool once = false;
 
 	void Start () {
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if(!obj_1.activeSelf && !obj_2.activeSelf)
+		if(!obj_1.activeSelf && !obj_2.activeSelf && !once)
 		{
+			once = true;
 			StartCoroutine (CompleteLevel());
 		}
 	}

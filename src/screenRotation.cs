@@ -60,9 +60,9 @@ public class screenRotation : MonoBehaviour
 
 		angleH += horizontalMovementValue * horizontalAimingSpeed * Time.deltaTime;
 
-		// The camera yaw uses -angleH while the pivot uses +angleH, so the two turn in opposite
-		// directions.
-		Quaternion camYRotation = Quaternion.Euler (0f, -angleH, 0f);
+		// The camera yaw and the pivot both use angleH, so the camera keeps facing the player as it
+		// orbits.
+		Quaternion camYRotation = Quaternion.Euler (0f, angleH, 0f);
 		Quaternion aimRotation = Quaternion.Euler (0f, angleH, 0f);
 		// Camera Rotations
 		cam.rotation = camYRotation;
@@ -82,6 +82,7 @@ public class screenRotation : MonoBehaviour
 		// frame. Lerp clamps t at 1, so frames longer than 0.1 s snap straight to the target.
 		smoothPivotOffset = Vector3.Lerp (smoothPivotOffset, targetPivotOffset, smooth * Time.deltaTime);
 		smoothCamOffset = Vector3.Lerp (smoothCamOffset, targetCamOffset, smooth * Time.deltaTime);
+		cam.position = pivotPos + aimRotation * smoothCamOffset;
 	}
 
 	// double player position and camera position checks

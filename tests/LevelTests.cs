@@ -223,7 +223,7 @@ public class LevelTests : GameTest
     [Fact]
     public void KillsCountUpAndTheLastSlowsTimeShowsTheEndCameraAndCompletes()
     {
-        PastObjective(0);
+        PastObjective(3);
         Kill(Criminal(0));
         Frame();
         Assert.Equal("1/3", Ui.enemyBarText.text);
@@ -237,6 +237,13 @@ public class LevelTests : GameTest
         Until(() => Active(Ui.levelCompleteDialogue));
         Assert.InRange(Time.time - killed, 2.5f, 2.52f);
         Assert.True(Time.timeScale == 1 && SoundManager.instance.levelComplete.isPlaying);
+
+        // Levels 0, 1, 2 and 8 stay slowed to the end, with no end camera.
+        PastObjective(0);
+        foreach (GameObject enemy in Enemies) Kill(enemy);
+        Until(() => Active(Ui.levelCompleteDialogue));
+        Assert.False(Gp.jet.transform.GetChild(8).gameObject.activeSelf);
+        Assert.Equal(0.3f, Time.timeScale);
     }
 
     [Fact]

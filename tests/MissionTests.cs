@@ -84,6 +84,9 @@ public class MissionTests : GameTest
         Trigger(drop, Player);
         Assert.False(hands.level14PersonInHand.activeSelf);
         After(1f + F, () => Complete);
+        Close();
+        Host.Run(1f);
+        Assert.False(Complete);
     }
 
     /// <summary>Plays the level through its opening: at its end the props are shown (or hidden: '-'), its
@@ -204,7 +207,12 @@ public class MissionTests : GameTest
         SecondaryDialogueScript.SDS.OKButton();
         After(0.5f, () => !capture.ObjDialogSec.activeSelf);
         Trigger(capture.base_trigger.GetComponent<Spy_Office_Level>(), Player);
-        After(1f, () => Complete);
+        Host.Run(0.5f);
+        Trigger(capture.base_trigger.GetComponent<Spy_Office_Level>(), Player);
+        After(0.5f, () => Complete);
+        Close();
+        Host.Run(1f);
+        Assert.False(Complete);
 
         PastObjective(8);
         Host.Run(2.1f);
@@ -366,9 +374,12 @@ public class MissionTests : GameTest
         CnInputManager.SetAxis("Horizontal_Touch", 3);
         Host.Run(0.5f);
         Assert.False(shell);
-        Assert.Equal((before.Item1 + 340) % 360, view.eulerAngles.y, 0);
+        // The camera turns 20 degrees about the player and keeps facing it.
+        Assert.Equal((before.Item1 + 20) % 360, view.eulerAngles.y, 0);
+        Vector3 orbit = Gp.myPlayer.transform.position + Quaternion.Euler(0, 20, 0) * new Vector3(0, 1.7f, -3);
+        Assert.True((view.position - orbit).magnitude < 0.01f);
         Assert.Equal((before.Item2 + 25) % 360, spin.eulerAngles.y, 0);
-        Assert.Equal(before.Item5 + 60, push.velocity.z, 1);
+        Assert.Equal(before.Item5 + 50, push.velocity.z, 0);
         Assert.True(move.localPosition.x != before.Item3 && turn.eulerAngles.x != before.Item4);
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Host is the stand-in's own entry, no Unity API. It
-// keeps the scene, loads scenes by name, and plays frames of 1/60 s in Unity's order: Start, physics,
-// Update, coroutines and Invoke, LateUpdate, then destruction and scene loads at the frame's end.
+// keeps the scene, loads scenes by name, and plays frames of 1/60 s in Unity's order: Start,
+// FixedUpdate once per 0.02 s of game time, physics, Update, coroutines and Invoke, LateUpdate, then destruction and scene loads at the frame's end.
 // Its state is static: one scene at a time.
 using System;
 using System.Collections;
@@ -12,6 +12,7 @@ namespace UnityEngine
     public static class Host
     {
         const float FrameTime = 1f / 60f;
+        const double FixedTime = 0.02;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -24,6 +25,7 @@ namespace UnityEngine
         internal static string pendingLevel;
         internal static long frame;
         internal static double now;
+        static double fixedTime;
 
         /// <summary>Registers what Application.LoadLevel(name) builds.</summary>
         public static void Scene(string name, Action build) => scenes[name] = build;
@@ -43,7 +45,7 @@ namespace UnityEngine
             keys.Clear();
             pendingLevel = null;
             frame = 0;
-            now = 0;
+            now = fixedTime = 0;
             Time.timeScale = 1f;
             Time.deltaTime = 0f;
         }
@@ -149,6 +151,9 @@ namespace UnityEngine
                     b.started = true;
                     Call(b, "Start");
                 }
+            for (fixedTime += Time.deltaTime; fixedTime + 1e-6 >= FixedTime; fixedTime -= FixedTime)
+                foreach (MonoBehaviour b in live)
+                    if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
             foreach (GameObject go in Objects())
                 if (go.activeInHierarchy && go.GetComponent<Rigidbody>() is Rigidbody body) body.Step(Time.deltaTime);
             foreach (MonoBehaviour b in live)
