@@ -206,9 +206,10 @@ public class MissionTests : GameTest
         Assert.False(capture.capture_button.activeSelf);
         SecondaryDialogueScript.SDS.OKButton();
         After(0.5f, () => !capture.ObjDialogSec.activeSelf);
-        Trigger(capture.base_trigger.GetComponent<Spy_Office_Level>(), Player);
+        var office = capture.base_trigger.GetComponent<Spy_Office_Level>();
+        Trigger(office, Player);
         Host.Run(0.5f);
-        Trigger(capture.base_trigger.GetComponent<Spy_Office_Level>(), Player);
+        Trigger(office, Player);
         After(0.5f, () => Complete);
         Close();
         Host.Run(1f);
@@ -379,7 +380,7 @@ public class MissionTests : GameTest
         Vector3 orbit = Gp.myPlayer.transform.position + Quaternion.Euler(0, 20, 0) * new Vector3(0, 1.7f, -3);
         Assert.True((view.position - orbit).magnitude < 0.01f);
         Assert.Equal((before.Item2 + 25) % 360, spin.eulerAngles.y, 0);
-        Assert.Equal(before.Item5 + 50, push.velocity.z, 0);
+        Assert.Equal(before.Item5 + 50, push.velocity.z, 1);
         Assert.True(move.localPosition.x != before.Item3 && turn.eulerAngles.x != before.Item4);
     }
 }

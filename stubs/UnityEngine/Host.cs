@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): Host is the stand-in's own entry, no Unity API. It
 // keeps the scene, loads scenes by name, and plays frames of 1/60 s in Unity's order: Start,
-// FixedUpdate once per 0.02 s of game time, physics, Update, coroutines and Invoke, LateUpdate, then destruction and scene loads at the frame's end.
+// FixedUpdate once per 0.02 s of game time, physics, Update, coroutines and Invoke, LateUpdate, then
+// destruction and scene loads at the frame's end.
 // Its state is static: one scene at a time.
 using System;
 using System.Collections;
