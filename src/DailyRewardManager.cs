@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class DailyRewardManager : MonoBehaviour
 {
-    public static event DailyRewardManager.ClaimReward OnClaimReward;
+    public static event ClaimReward OnClaimReward;
 
     private void Awake()
     {
@@ -20,15 +20,13 @@ public class DailyRewardManager : MonoBehaviour
             GameConstants.adjustTimer = true;
             // adjustTimer is static, so the session start time is taken only once per run, not
             // again when the scene reloads.
-            GameConstants.gameStartTime = Convert.ToInt64(DateTime.Now.ToBinary().ToString());
+            GameConstants.gameStartTime = DateTime.Now.ToBinary();
             currentDate = DateTime.Now;
             // With no saved quit time the default is now, so on first launch the gap is about zero.
-            long dateTimeValue = Convert.ToInt64(PlayerPrefs.GetString("sysString", DateTime.Now.ToBinary().ToString()));
-            oldDate = DateTime.FromBinary(dateTimeValue);
+            oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("sysString", DateTime.Now.ToBinary().ToString())));
             TimeSpan difference = currentDate.Subtract(oldDate);
             // The running total saved at the last quit, and the time away is added once per start.
-            TimeSpan value = TimeSpan.Parse(PlayerPrefs.GetString("differnce", difference.ToString()));
-            GameConstants.difference = value;
+            GameConstants.difference = TimeSpan.Parse(PlayerPrefs.GetString("differnce", difference.ToString()));
             GameConstants.difference += difference;
         }
         Debug.Log(GameConstants.difference.Hours);
@@ -37,8 +35,7 @@ public class DailyRewardManager : MonoBehaviour
         if (GameConstants.difference.TotalHours >= 24)
         {
             Debug.Log("Claim Reward");
-            string eventName = ConsoliAds.Instance.productName + "DailyRewardClaimed";
-            CustomAnalytics.logDesignEvent(eventName);
+            CustomAnalytics.logDesignEvent(ConsoliAds.Instance.productName + "DailyRewardClaimed");
             GameConstants.difference -= GameConstants.difference;
         }
     }
@@ -46,10 +43,8 @@ public class DailyRewardManager : MonoBehaviour
     private void OnApplicationQuit()
     {
         currentDate = DateTime.Now;
-        long dateTimeValue = GameConstants.gameStartTime;
-        oldDate = DateTime.FromBinary(dateTimeValue);
-        TimeSpan b = currentDate.Subtract(oldDate);
-        GameConstants.difference += b;
+        oldDate = DateTime.FromBinary(GameConstants.gameStartTime);
+        GameConstants.difference += currentDate.Subtract(oldDate);
         Debug.Log(GameConstants.difference);
         // The quit time lets the next Awake add the time spent away.
         PlayerPrefs.SetString("sysString", DateTime.Now.ToBinary().ToString());
