@@ -35,7 +35,6 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
     void Start () 
     {
         pst = bulletTracer.GetComponent<ParticleSystem>();
-        ParticleSystem.EmissionModule em = pst.emission; 
     }
 
     IEnumerator scanTarget()
@@ -146,9 +145,9 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
         }
     }
 
-    public void fireButton_State(bool temp)
+    public void fireButton_State(bool isPressed)
     {
-        if (temp)
+        if (isPressed)
         {
             gunStartFiring = true;
         }
@@ -172,7 +171,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
     void spawnParticle(Transform obj,Vector3 pos)
     {
-      GameObject fireP=  Instantiate(fireParticle, pos , obj.rotation) as GameObject;
+      GameObject fireP=  Instantiate(fireParticle, pos , obj.rotation);
       Destroy(fireP,1f);
     }
 }

@@ -17,7 +17,6 @@ public class spwanMeteor : MonoBehaviour {
 	}
 
 	void SpawnMeteor(){
-		Vector3 spawnLocation = new Vector3 (0, 0, 0);
 		// Source is set on the prefab before Instantiate, so the new copy carries spawnPoint.
 		meteor.GetComponent<DigitalRuby.PyroParticles.MeteorSwarmScript> ().Source = spawnPoint;
 		Instantiate (meteor, spawnPoint.position, Quaternion.identity);
