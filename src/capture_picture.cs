@@ -64,10 +64,10 @@ public class capture_picture : MonoBehaviour {
 	public void capture_button_pressed(){
 		once = false;
 		capture_button.SetActive (false);
-		StartCoroutine (Demo ());
+		StartCoroutine (Capture ());
 	}
 
-	IEnumerator Demo(){
+	IEnumerator Capture(){
 		bank_trigger.GetComponent<MeshRenderer>().enabled = false;
 		bank_trigger.GetComponent<BoxCollider> ().enabled = false;
 		// Child 6 of sounds is muted for the whole sequence and set back to 1 at the end of Flash.
